@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class Camara : MonoBehaviour
+{
+    void Start ()
+    {
+		
+	}
+	
+	void Update ()
+    {
+		
+	}
+}

@@ -1,0 +1,28 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class MRMeatMenu : MonoBehaviour
+{
+    public Animation anim;
+    // Start is called before the first frame update
+    void Start()
+    {
+        anim = GetComponent<Animation>();
+        StartCoroutine("AnimationBehaviour");
+        new AndroidJavaClass("com.example.dalrodor.ADManager").CallStatic("ShowBanner");
+    }
+
+    public IEnumerator AnimationBehaviour()
+    {
+        while (true)
+        {
+            // Integer Random.Range excludes the max, so this is only "idle1" or "idle2".
+            string behableName = "idle" + Random.Range(1, 3).ToString();
+            // Looping clips wait 1–2 lengths and others 1–4, since the int max is excluded.
+            float waitTime = anim[behableName].wrapMode == WrapMode.Loop ? anim[behableName].length * UnityEngine.Random.Range(1, 3) : UnityEngine.Random.Range(1, 5) * anim[behableName].length;
+            anim.Play(behableName);
+            yield return new WaitForSeconds(waitTime);
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class Tags : MonoBehaviour
+{
+    
+	void Start ()
+    {
+		
+	}
+	
+	
+	void Update ()
+    {
+		
+	}
+}
