@@ -35,5 +35,6 @@ public class BotonArrojar : MonoBehaviour, IPointerDownHandler
     }
     public void OnPointerDown(PointerEventData eventData)
     {
+        Controlador.controlador.soltar_objeto();
     }
 }

@@ -9,6 +9,8 @@ public class ContainerBehaviour : Elemento
     public PositionPlace place;
     
     public containerType type;
+    public enum containerType { DOOR, DRAWER }
+    public enum AxisType { FORWARD, RIGHT }
     public enum containerState
     {
         OPENED = 0,

@@ -60,8 +60,8 @@ public class EstadoMenu : MonoBehaviour {
 	{
 		restorePurchasesButton.SetActive(false);
 		
-		MasterAudio.PlaylistController.Instances[0].StartPlaylist("Menu");
-		MasterAudio.PlaylistController.Instances[0].FadeToVolume(0.6f, 1f);
+		PlaylistController.Instances[0].StartPlaylist("Menu");
+		PlaylistController.Instances[0].FadeToVolume(0.6f, 1f);
 
 		QualitySettings.SetQualityLevel(2);
     }
@@ -168,7 +168,7 @@ public class EstadoMenu : MonoBehaviour {
 		EstadoJuego.estadoJuego.EstablecerOpciones(Dificultad(), bloqueosAdicionalesCheck.isOn, PisosCrujen(), ModoFantasma());
 		cargando.SetActive(true);
 		MasterAudio.FadePlaylistToVolume("PlaylistController", 0.0f, 1.0f);
-		MasterAudio.PlaylistController.Instances[0].StopPlaylist(false);
+		PlaylistController.Instances[0].StopPlaylist(false);
 		SceneManager.LoadScene("EscenaPatio");
 	}
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using I2.Loc;
 
 public class LanguageManager : MonoBehaviour
 {
@@ -48,6 +49,7 @@ public class LanguageManager : MonoBehaviour
     {
         textos = FindObjectsOfType<UI_Traducir>();
         idioma = language;
+        VariablesGlobales.language = LocalizationManager.CurrentLanguage = LocalizationManager.GetAllLanguages()[idioma];
         PlayerPrefs.SetInt("language", idioma);
         InicializarTextos();
     }

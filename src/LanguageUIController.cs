@@ -93,6 +93,7 @@ public class LanguageUIController : MonoBehaviour
         }
 
         selectedLanguage.item.OnSelect();
+        LanguageManager.instance.EstablecerIdioma(LocalizationManager.GetAllLanguages().IndexOf(selectedLanguage.language));
     }
 
 

@@ -826,7 +826,7 @@ AttackPlayer(true);
                 ContainerBehaviour cb = hit.collider.gameObject.GetComponent<ContainerBehaviour>();
                 if (cb.interactableByEnemie)//Si es interactuable
                 {
-                    if (cb.type == ContainerBehaviour.containerType.PUERTA && cb.state == ContainerBehaviour.containerState.CLOSED)//Tipo puerta y esta cerrada
+                    if (cb.type == ContainerBehaviour.containerType.DOOR && cb.state == ContainerBehaviour.containerState.CLOSED)//Tipo puerta y esta cerrada
                     {
                         // The flag stops the same door from being opened again while the coroutine
                         // runs.

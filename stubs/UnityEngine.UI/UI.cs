@@ -1,0 +1,69 @@
+// Stand-in for UnityEngine.UI and UnityEngine.EventSystems: UI parts hold their state and print what
+// changes on screen; the host delivers taps and drags to the pointer handlers.
+using System.Linq;
+using UnityEngine.Events;
+
+namespace UnityEngine.EventSystems
+{
+    public interface IEventSystemHandler { }
+    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
+    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
+    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
+    public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
+    public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
+    public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
+    public class BaseEventData { }
+    public class PointerEventData : BaseEventData
+    {
+        public Vector2 position, delta, pressPosition;
+        public GameObject pointerDrag;
+    }
+    public class EventSystem : MonoBehaviour { }
+}
+
+namespace UnityEngine.UI
+{
+    public class Graphic : Behaviour
+    {
+        public Color color = Color.white;
+        public bool raycastTarget = true;
+    }
+    public class Image : Graphic
+    {
+        public Sprite sprite;
+        public float fillAmount = 1;
+        protected override void OnEnabledChanged() => Engine.Log("[image] " + name + (enabled ? " shown" : " hidden"));
+        public override string ToString() => "Image enabled=" + enabled + " sprite=" + (sprite ? sprite.name : "-") + " alpha=" + color.a.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture);
+    }
+    public class RawImage : Graphic { }
+    public class Text : Graphic
+    {
+        string _text = "";
+        public string text { get => _text; set { if (_text == value) return; _text = value; if (!Engine.Building) Engine.Log("[text] " + name + ": " + value); } }
+    }
+    public class Selectable : Behaviour { public bool interactable = true; }
+    public class Button : Selectable
+    {
+        public class ButtonClickedEvent : UnityEvent { }
+        public ButtonClickedEvent onClick = new ButtonClickedEvent();
+    }
+    public class Toggle : Selectable
+    {
+        public class ToggleEvent : UnityEvent<bool> { }
+        public ToggleEvent onValueChanged = new ToggleEvent();
+        bool _isOn;
+        public bool isOn
+        {
+            get => _isOn;
+            set { if (_isOn == value) return; _isOn = value; Engine.Log("[toggle] " + name + (value ? " ticked" : " unticked")); onValueChanged.Invoke(value); }
+        }
+        public override string ToString() => "Toggle isOn=" + isOn + " interactable=" + interactable;
+    }
+    public class Slider : Selectable
+    {
+        public class SliderEvent : UnityEvent<float> { }
+        public SliderEvent onValueChanged = new SliderEvent();
+        float _value;
+        public float value { get => _value; set { _value = value; onValueChanged.Invoke(value); } }
+    }
+}

@@ -1,0 +1,272 @@
+// Stand-in for UnityEngine's physics (PhysX is not rebuilt): colliders are oriented boxes, rays hit the
+// nearest enabled collider of an active object on the mask (triggers included), bodies fall under
+// gravity and stop at the first solid collider they meet, the character controller slides axis by
+// axis, and trigger/collision messages go to both objects each fixed step.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public struct LayerMask
+    {
+        public int value;
+        public static implicit operator int(LayerMask m) => m.value;
+        public static implicit operator LayerMask(int v) => new LayerMask { value = v };
+        public static int NameToLayer(string n) => Array.IndexOf(Physics.layerNames, n);
+        public static string LayerToName(int l) => l >= 0 && l < 32 ? Physics.layerNames[l] ?? "" : "";
+        public static int GetMask(params string[] names) { int m = 0; foreach (var n in names) { int l = NameToLayer(n); if (l >= 0) m |= 1 << l; } return m; }
+    }
+
+    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    public enum CollisionDetectionMode { Discrete, Continuous, ContinuousDynamic, ContinuousSpeculative }
+    public enum QueryTriggerInteraction { UseGlobal, Ignore, Collide }
+
+    public struct RaycastHit
+    {
+        public Vector3 point, normal;
+        public float distance;
+        public Collider collider;
+        public Transform transform => collider?.transform;
+        public Rigidbody rigidbody => collider?.attachedRigidbody;
+    }
+
+    public class Collision
+    {
+        public Collider collider;
+        public GameObject gameObject => collider.gameObject;
+        public Transform transform => collider.transform;
+        public Rigidbody rigidbody => collider.attachedRigidbody;
+        public Vector3 relativeVelocity;
+    }
+
+    public class ControllerColliderHit
+    {
+        public Collider collider;
+        public CharacterController controller;
+        public Vector3 point, normal, moveDirection;
+        public GameObject gameObject => collider.gameObject;
+        public Transform transform => collider.transform;
+        public Rigidbody rigidbody => collider.attachedRigidbody;
+    }
+
+    public struct Bounds
+    {
+        public Vector3 min, max;
+        public Vector3 center => (min + max) / 2;
+        public Vector3 size => max - min;
+        internal bool Overlaps(Bounds o) { const float e = 1e-4f; return min.x < o.max.x - e && max.x > o.min.x + e && min.y < o.max.y - e && max.y > o.min.y + e && min.z < o.max.z - e && max.z > o.min.z + e; }
+    }
+
+    public class Collider : Component
+    {
+        bool _enabled = true;
+        public bool enabled { get => _enabled; set => _enabled = value; }
+        public bool isTrigger;
+        public Vector3 center;
+        public Vector3 size = Vector3.one;
+        public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
+        internal virtual Vector3 LocalSize => size;
+        internal bool Live => !destroyed && enabled && gameObject.activeInHierarchy;
+        internal Vector3 WorldCenter => transform.TransformPoint(center);
+        internal Vector3 Half { get { var s = Vector3.Scale(transform.lossyScale, LocalSize) / 2; return new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z)); } }
+        public Bounds bounds
+        {
+            get
+            {
+                Quaternion r = transform.rotation; Vector3 h = Half, c = WorldCenter, ext = Vector3.zero;
+                Vector3 ax = r * Vector3.right, ay = r * Vector3.up, az = r * Vector3.forward;
+                for (int i = 0; i < 3; i++) ext[i] = Math.Abs(ax[i]) * h.x + Math.Abs(ay[i]) * h.y + Math.Abs(az[i]) * h.z;
+                return new Bounds { min = c - ext, max = c + ext };
+            }
+        }
+        internal bool Ray(Vector3 o, Vector3 d, float max, out float dist)
+        {
+            dist = 0;
+            Quaternion inv = Quaternion.Inverse(transform.rotation);
+            Vector3 p = inv * (o - WorldCenter), dir = inv * d, h = Half;
+            float tmin = 0, tmax = max;
+            for (int i = 0; i < 3; i++)
+            {
+                if (Math.Abs(dir[i]) < 1e-8f) { if (p[i] < -h[i] || p[i] > h[i]) return false; continue; }
+                float t1 = (-h[i] - p[i]) / dir[i], t2 = (h[i] - p[i]) / dir[i];
+                if (t1 > t2) { var x = t1; t1 = t2; t2 = x; }
+                tmin = Math.Max(tmin, t1); tmax = Math.Min(tmax, t2);
+                if (tmin > tmax) return false;
+            }
+            if (tmin <= 0) return false;   // a ray that starts inside a collider does not hit it
+            dist = tmin; return true;
+        }
+        public override string ToString() => GetType().Name + " enabled=" + enabled + " isTrigger=" + isTrigger;
+    }
+    public class BoxCollider : Collider { }
+    public class MeshCollider : Collider { }
+    public class SphereCollider : Collider { public float radius = 0.5f; internal override Vector3 LocalSize => Vector3.one * radius * 2; }
+    public class CapsuleCollider : Collider { }
+
+    public class CharacterController : Collider
+    {
+        public float height = 2, radius = 0.5f, stepOffset = 0.3f, slopeLimit = 45;
+        public bool isGrounded { get; private set; }
+        public Vector3 velocity { get; private set; }
+        internal override Vector3 LocalSize => new Vector3(radius * 2, Math.Max(height, radius * 2), radius * 2);
+        public CollisionFlags Move(Vector3 motion)
+        {
+            if (!Live) return CollisionFlags.None;
+            Vector3 start = transform.position;
+            var touched = new List<Collider>();
+            var already = Physics.Blockers(this).ToList();
+            bool grounded = false;
+            foreach (int axis in new[] { 1, 0, 2 })
+            {
+                if (motion[axis] == 0) continue;
+                Vector3 step = Vector3.zero; step[axis] = motion[axis];
+                transform.position += step;
+                var hit = Physics.Blockers(this).Where(c => !already.Contains(c)).ToList();
+                if (hit.Count > 0)
+                {
+                    transform.position -= step;
+                    touched.AddRange(hit);
+                    if (axis == 1 && motion.y < 0) grounded = true;
+                }
+            }
+            isGrounded = grounded;
+            velocity = Time.deltaTime > 0 ? (transform.position - start) / Time.deltaTime : Vector3.zero;
+            foreach (var c in touched.Distinct())
+                Engine.SendToAll(gameObject, "OnControllerColliderHit", new ControllerColliderHit { collider = c, controller = this, point = c.bounds.center, moveDirection = motion.normalized });
+            return grounded ? CollisionFlags.Below : CollisionFlags.None;
+        }
+        public override string ToString() => "CharacterController enabled=" + enabled + " grounded=" + isGrounded + " height=" + height;
+    }
+    [Flags] public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
+
+    public class Rigidbody : Component
+    {
+        public bool isKinematic, useGravity = true, detectCollisions = true;
+        public Vector3 velocity, angularVelocity;
+        public float mass = 1, drag, angularDrag = 0.05f;
+        public CollisionDetectionMode collisionDetectionMode;
+        public Vector3 position { get => transform.position; set => transform.position = value; }
+        public void AddForce(Vector3 f, ForceMode mode = ForceMode.Force)
+        {
+            switch (mode)
+            {
+                case ForceMode.Force: velocity += f / mass * Time.fixedDeltaTime; break;
+                case ForceMode.Acceleration: velocity += f * Time.fixedDeltaTime; break;
+                case ForceMode.Impulse: velocity += f / mass; break;
+                default: velocity += f; break;
+            }
+        }
+        public override string ToString() => "Rigidbody kinematic=" + isKinematic + " gravity=" + useGravity + " velocity=" + velocity;
+    }
+
+    public class SpringJoint : Component
+    {
+        public Rigidbody connectedBody;
+        public bool autoConfigureConnectedAnchor = true;
+        public float spring = 10, damper = 0.2f;
+    }
+
+    public static class Physics
+    {
+        public static Vector3 gravity = new Vector3(0, -9.81f, 0);
+        public static string[] layerNames = new string[32];
+        internal static readonly List<Collider> colliders = new List<Collider>();
+        internal static readonly List<Rigidbody> bodies = new List<Rigidbody>();
+        static readonly bool[,] ignored = new bool[32, 32];
+        static HashSet<(Collider, Collider)> triggerPairs = new HashSet<(Collider, Collider)>();
+        static readonly HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>();
+        public const int DefaultRaycastLayers = ~(1 << 2);
+
+        internal static void Reset()
+        {
+            colliders.Clear(); bodies.Clear(); triggerPairs.Clear(); contacts.Clear();
+            Array.Clear(ignored, 0, ignored.Length);
+            layerNames = new string[32]; layerNames[0] = "Default"; layerNames[1] = "TransparentFX"; layerNames[2] = "Ignore Raycast"; layerNames[4] = "Water"; layerNames[5] = "UI";
+        }
+        static Physics() { Reset(); }
+
+        public static void IgnoreLayerCollision(int a, int b, bool ignore = true) { ignored[a, b] = ignore; ignored[b, a] = ignore; }
+        public static bool GetIgnoreLayerCollision(int a, int b) => ignored[a, b];
+
+        public static bool Raycast(Vector3 o, Vector3 d, out RaycastHit hit, float max = float.PositiveInfinity, int mask = DefaultRaycastLayers)
+        {
+            hit = default; float best = max; d = d.normalized;
+            foreach (var c in colliders.ToList())
+            {
+                if (!c.Live || (mask & (1 << c.gameObject.layer)) == 0) continue;
+                if (c.Ray(o, d, best, out float t) && t <= best) { best = t; hit = new RaycastHit { collider = c, distance = t, point = o + d * t, normal = -d }; }
+            }
+            return hit.collider != null;
+        }
+        public static bool Raycast(Vector3 o, Vector3 d, float max = float.PositiveInfinity, int mask = DefaultRaycastLayers) => Raycast(o, d, out _, max, mask);
+        public static bool Raycast(Ray r, out RaycastHit hit, float max = float.PositiveInfinity, int mask = DefaultRaycastLayers) => Raycast(r.origin, r.direction, out hit, max, mask);
+        public static bool Linecast(Vector3 a, Vector3 b, int mask = DefaultRaycastLayers) => Raycast(a, b - a, (b - a).magnitude, mask);
+        public static bool Linecast(Vector3 a, Vector3 b, out RaycastHit hit, int mask = DefaultRaycastLayers) => Raycast(a, b - a, out hit, (b - a).magnitude, mask);
+
+        static bool Collides(Collider a, Collider b)
+        {
+            if (a == b || !b.Live || b.isTrigger || ignored[a.gameObject.layer, b.gameObject.layer]) return false;
+            var ra = a.attachedRigidbody; var rb = b.attachedRigidbody;
+            if (ra != null && rb != null && (ra == rb || a.transform.root == b.transform.root)) return false;
+            if (a.transform.IsChildOf(b.transform) || b.transform.IsChildOf(a.transform)) return false;
+            return a.bounds.Overlaps(b.bounds);
+        }
+        /// <summary>The solid colliders that the given one overlaps now.</summary>
+        internal static IEnumerable<Collider> Blockers(Collider a) => colliders.ToList().Where(b => Collides(a, b));
+        static bool IsChildOf(this Transform t, Transform p) { for (var x = t.parent; x != null; x = x.parent) if (x == p) return true; return false; }
+
+        /// <summary>One fixed step: springs, bodies, then trigger enter/stay/exit.</summary>
+        internal static void Step(float dt)
+        {
+            foreach (var j in Object.FindObjectsOfType<SpringJoint>())
+                if (j.connectedBody && !j.connectedBody.isKinematic)
+                {
+                    var b = j.connectedBody;
+                    b.velocity += (j.transform.position - b.transform.position) * j.spring * dt - b.velocity * j.damper * dt;
+                }
+            foreach (var b in bodies.ToList())
+            {
+                if (b.destroyed || b.isKinematic || !b.gameObject.activeInHierarchy) continue;
+                if (b.useGravity) b.velocity += gravity * dt;
+                var own = b.gameObject.GetComponents<Collider>().Where(c => c.Live && !c.isTrigger).ToList();
+                var before = own.SelectMany(c => Blockers(c).Select(x => (c, x))).ToList();
+                b.transform.position += b.velocity * dt;
+                var now = own.SelectMany(c => Blockers(c).Select(x => (c, x))).Where(p => !before.Contains(p)).ToList();
+                var touching = new HashSet<(Collider, Collider)>(now);
+                if (now.Count > 0)
+                {
+                    var rel = b.velocity;
+                    b.transform.position -= b.velocity * dt;
+                    b.velocity = Vector3.zero; b.angularVelocity = Vector3.zero;
+                    foreach (var p in now)
+                        if (!contacts.Contains(p))
+                        {
+                            Engine.SendToAll(p.Item1.gameObject, "OnCollisionEnter", new Collision { collider = p.Item2, relativeVelocity = rel });
+                            Engine.SendToAll(p.Item2.gameObject, "OnCollisionEnter", new Collision { collider = p.Item1, relativeVelocity = rel });
+                        }
+                }
+                contacts.RemoveWhere(p => own.Contains(p.Item1) && !touching.Contains(p) && !before.Contains(p));
+                foreach (var p in touching) contacts.Add(p);
+            }
+            var pairs = new HashSet<(Collider, Collider)>();
+            var live = colliders.Where(c => c.Live).ToList();
+            var movers = live.Where(c => c is CharacterController || c.attachedRigidbody != null).ToList();
+            foreach (var t in live.Where(c => c.isTrigger))
+                foreach (var m in movers)
+                    if (m != t && !ignored[t.gameObject.layer, m.gameObject.layer] && t.bounds.Overlaps(m.bounds)) pairs.Add((t, m));
+            foreach (var p in pairs)
+            {
+                string msg = triggerPairs.Contains(p) ? "OnTriggerStay" : "OnTriggerEnter";
+                Engine.SendToAll(p.Item1.gameObject, msg, p.Item2);
+                Engine.SendToAll(p.Item2.gameObject, msg, p.Item1);
+            }
+            foreach (var p in triggerPairs.Where(p => !pairs.Contains(p) && p.Item1.Live && p.Item2.Live))
+            {
+                Engine.SendToAll(p.Item1.gameObject, "OnTriggerExit", p.Item2);
+                Engine.SendToAll(p.Item2.gameObject, "OnTriggerExit", p.Item1);
+            }
+            triggerPairs = pairs;
+        }
+    }
+}
