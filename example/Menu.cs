@@ -63,7 +63,7 @@ namespace Example
                 d.onValueChanged.AddListener(v => estado.OnSelectDifficulty());
             });
             drop.Add<UI_SonidoAlClickear>();
-            estado.bloqueosAdicionalesCheck = Obj("BloqueosAdicionales", carpeta).Add<Toggle>();
+            estado.bloqueosAdicionalesCheck = Obj("BloqueosAdicionales", carpeta).Add<Toggle>(t => t.onValueChanged.AddListener(v => estado.UpdateLocksTexts()));
             estado.locks_texts = new List<TextMeshProUGUI> { Text("TextoCerraduras", carpeta), Text("TextoCerradurasCartel", carpeta) };
             var cuadros = Obj("Cuadros", carpeta);
             estado.difficulty_texts = cuadros.Add<UI_Cuadro>(u =>
