@@ -17,6 +17,7 @@ namespace Example
             g.SetActive(active);
             return g;
         }
+        public static GameObject At(string name, Vector3 pos, GameObject parent = null, bool active = true) => Obj(name, parent?.transform, pos, active);
         public static GameObject Obj(string name, GameObject parent, Vector3? pos = null, bool active = true) => Obj(name, parent.transform, pos, active);
         public static T Add<T>(this GameObject g, Action<T> init = null) where T : Component
         {

@@ -87,17 +87,14 @@ namespace Pathfinding
             var a = GetNearest(from, NNConstraint.Default).node; var b = GetNearest(to, NNConstraint.Default).node;
             if (a == null || b == null || !PathUtilities.IsPathPossible(a, b)) { path.error = true; return path; }
             var g = new Dictionary<GraphNode, float> { [a] = 0 }; var prev = new Dictionary<GraphNode, GraphNode>();
-            var open = new List<GraphNode> { a }; var closed = new HashSet<GraphNode>();
-            while (open.Count > 0)
+            var open = new PriorityQueue<GraphNode, float>(); open.Enqueue(a, 0);
+            while (open.TryDequeue(out var cur, out _))
             {
-                var cur = open.OrderBy(n => g[n] + Vector3.Distance(n.position, b.position)).First();
                 if (cur == b) break;
-                open.Remove(cur); closed.Add(cur);
                 foreach (var m in cur.links)
                 {
-                    if (closed.Contains(m)) continue;
                     float cost = g[cur] + Vector3.Distance(cur.position, m.position);
-                    if (!g.TryGetValue(m, out float old) || cost < old) { g[m] = cost; prev[m] = cur; if (!open.Contains(m)) open.Add(m); }
+                    if (!g.TryGetValue(m, out float old) || cost < old) { g[m] = cost; prev[m] = cur; open.Enqueue(m, cost + Vector3.Distance(m.position, b.position)); }
                 }
             }
             for (var n = b; n != null; n = prev.TryGetValue(n, out var p) ? p : null) path.vectorPath.Insert(0, n.position);

@@ -59,8 +59,12 @@ namespace UnityEngine.UI
         }
         public override string ToString() => "Toggle isOn=" + isOn + " interactable=" + interactable;
     }
-    public class Slider : Selectable
+    /// <summary>Dragging moves the value by one unit per 100 pixels, within its range.</summary>
+    public class Slider : Selectable, UnityEngine.EventSystems.IDragHandler
     {
+        public float minValue, maxValue = 1;
+        public void OnDrag(UnityEngine.EventSystems.PointerEventData e) => value = Mathf.Clamp(value + e.delta.x / 100f, minValue, maxValue);
+        public override string ToString() => "Slider value=" + value.ToString(System.Globalization.CultureInfo.InvariantCulture);
         public class SliderEvent : UnityEvent<float> { }
         public SliderEvent onValueChanged = new SliderEvent();
         float _value;

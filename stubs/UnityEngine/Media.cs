@@ -115,8 +115,11 @@ namespace UnityEngine
     public class Animator : ClipPlayer
     {
         public float speed = 1;
+        /// <summary>The controller's entry state, played when the animator is enabled or rebound.</summary>
+        public string defaultClip;
+        void OnEnable() { if (current == null && defaultClip != null) PlayClip(defaultClip); }
         public void Play(string n, int layer = -1, float normalizedTime = 0) => PlayClip(n);
-        public void Rebind() { current = null; t = 0; }
+        public void Rebind() { current = null; t = 0; if (enabled && defaultClip != null) PlayClip(defaultClip); }
         public void SetTrigger(string n) => PlayClip(n);
         public void SetBool(string n, bool v) { }
     }

@@ -115,6 +115,7 @@ namespace UnityEngine
             if (!Live) return CollisionFlags.None;
             Vector3 start = transform.position;
             var touched = new List<Collider>();
+            foreach (var c in Physics.Blockers(this).ToList()) Depenetrate(c.bounds);
             var already = Physics.Blockers(this).ToList();
             bool grounded = false;
             foreach (int axis in new[] { 1, 0, 2 })
@@ -135,6 +136,14 @@ namespace UnityEngine
             foreach (var c in touched.Distinct())
                 Engine.SendToAll(gameObject, "OnControllerColliderHit", new ControllerColliderHit { collider = c, controller = this, point = c.bounds.center, moveDirection = motion.normalized });
             return grounded ? CollisionFlags.Below : CollisionFlags.None;
+        }
+        /// <summary>Pushes the controller out of a solid box along the shortest way, upward when even.</summary>
+        void Depenetrate(Bounds b)
+        {
+            Bounds a = bounds;
+            var pushes = new[] { new Vector3(0, b.max.y - a.min.y, 0), new Vector3(0, b.min.y - a.max.y, 0), new Vector3(b.max.x - a.min.x, 0, 0),
+                new Vector3(b.min.x - a.max.x, 0, 0), new Vector3(0, 0, b.max.z - a.min.z), new Vector3(0, 0, b.min.z - a.max.z) };
+            transform.position += pushes.OrderBy(p => p.magnitude).First();
         }
         public override string ToString() => "CharacterController enabled=" + enabled + " grounded=" + isGrounded + " height=" + height;
     }

@@ -1,0 +1,2 @@
+using static Example.B;
+namespace Example { static partial class Scenes { public static void Salida() { } } }
