@@ -30,10 +30,10 @@ namespace Example
 
             // Floors and walls.
             Solid("Suelo", new Vector3(20, -0.5f, 1), new Vector3(80, 1, 24), "PisoAgente", "wood");
-            Solid("SueloCrujiente", new Vector3(-3, -0.5f, 0), new Vector3(0.6f, 1, 3), "PisoAgente", "creak").Add<PisoCrujiente>();
-            Solid("SueloAgua", new Vector3(-8, -0.5f, 0), new Vector3(2, 1, 3), "PisoAgente", "agua");
+            Solid("SueloCrujiente", new Vector3(-3, -0.3f, 0), new Vector3(0.6f, 1, 3), "PisoAgente", "creak").Add<PisoCrujiente>();
+            Solid("SueloAgua", new Vector3(-8, -0.3f, 0), new Vector3(2, 1, 3), "PisoAgente", "agua");
             At("Agua", new Vector3(-8, 0.2f, 0)).Tag("agua").Box(new Vector3(2, 0.4f, 3), null, true);
-            Solid("SueloEscalera", new Vector3(-11, -0.5f, 0), new Vector3(1, 1, 3), "PisoAgente", "Escalera");
+            Solid("SueloEscalera", new Vector3(-11, -0.3f, 0), new Vector3(1, 1, 3), "PisoAgente", "Escalera");
             Solid("TechoBajo", new Vector3(-5, 1.25f, 0), new Vector3(2, 0.5f, 3), "Techo");
             Solid("ParedBaja", new Vector3(-2, 1.5f, 0.8f), new Vector3(0.8f, 1, 0.1f));
             Solid("ParedCuartoIzq", new Vector3(-10.5f, 1.5f, 3), new Vector3(19, 3, 0.2f));
@@ -79,6 +79,7 @@ namespace Example
             var enMano = Obj("ObjetosEnMano", camara);
             foreach (var n in new[] { "Bambu", "Martillo", "Pinza", "Codigo", "LlaveOxidada", "LlaveRoja", "LlaveAzul", "Tenaza", "Caja", "Escopeta", "Agarrar", "Soplete", "Mujer", "Botella1", "Botella2", "Botella3" })
                 Obj("Mano_" + n, enMano).Add<Animator>();
+            enMano.Add<ObjetosEnMano>();
             var manoBambu = enMano.transform.GetChild(0).gameObject.Add<Bambu>(b => b.nameKey = "blowgun");
             Obj("Cartera").Add<Cartera>();
             jugador.Add<Jugador>(j =>

@@ -14,7 +14,8 @@ namespace Example
 
         static GameObject Pieza(string name, Vector3 pos, GameObject parent = null, string layer = "Elemento", float size = 0.3f)
         {
-            var g = At(name, pos, parent).Layer(layer);
+            var g = At(name, pos).Layer(layer);
+            if (parent != null) g.transform.SetParent(parent.transform, true);
             g.Box(Vector3.one * size);
             return g;
         }

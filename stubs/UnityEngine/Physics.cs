@@ -115,7 +115,7 @@ namespace UnityEngine
             if (!Live) return CollisionFlags.None;
             Vector3 start = transform.position;
             var touched = new List<Collider>();
-            foreach (var c in Physics.Blockers(this).ToList()) Depenetrate(c.bounds);
+            foreach (var c in Physics.Blockers(this).Where(c => c.attachedRigidbody == null || c.attachedRigidbody.isKinematic).ToList()) Depenetrate(c.bounds);
             var already = Physics.Blockers(this).ToList();
             bool grounded = false;
             foreach (int axis in new[] { 1, 0, 2 })
@@ -124,6 +124,12 @@ namespace UnityEngine
                 Vector3 step = Vector3.zero; step[axis] = motion[axis];
                 transform.position += step;
                 var hit = Physics.Blockers(this).Where(c => !already.Contains(c)).ToList();
+                if (hit.Count > 0 && axis != 1)
+                {
+                    transform.position += Vector3.up * stepOffset;
+                    if (!Physics.Blockers(this).Any(c => !already.Contains(c))) continue;
+                    transform.position -= Vector3.up * stepOffset;
+                }
                 if (hit.Count > 0)
                 {
                     transform.position -= step;
