@@ -35,7 +35,7 @@ namespace Example
         public static BoxCollider Box(this GameObject g, Vector3 size, Vector3? center = null, bool trigger = false)
             => g.Add<BoxCollider>(c => { c.size = size; c.center = center ?? Vector3.zero; c.isTrigger = trigger; });
         public static Rigidbody Body(this GameObject g, bool kinematic = true)
-            => g.Add<Rigidbody>(r => { r.isKinematic = kinematic; r.useGravity = !kinematic; });
+            => g.Add<Rigidbody>(r => r.isKinematic = kinematic);
 
         public static GameObject Button(string name, GameObject parent, UnityAction onClick, bool active = true)
         {

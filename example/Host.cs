@@ -21,6 +21,8 @@ namespace Example
             DG.Tweening.DOTween.KillAll();
             IronSourceEvents.Clear();
             for (int i = 0; i < Layers.Length; i++) Physics.layerNames[8 + i] = Layers[i];
+            // The layer collision matrix: carried and thrown items pass the enemy's body capsule and meet its bones.
+            Physics.IgnoreLayerCollision(LayerMask.NameToLayer("Enemigo"), LayerMask.NameToLayer("Elemento"));
             Engine.Scenes.Add(("Boot", Scenes.Boot));
             Engine.Scenes.Add(("EscenaMenu", Scenes.Menu));
             Engine.Scenes.Add(("EscenaPatio", Scenes.Patio));

@@ -23,7 +23,6 @@ namespace Example
         public static void Juego()
         {
             var estado = Obj("EstadoEscena").Add<EstadoEscena>();
-            Obj("PlaylistController").Add<PlaylistController>();
             var sonidos = Obj("Sonidos").Add<Sonidos>();
             foreach (var f in typeof(Sonidos).GetFields().Where(f => f.FieldType == typeof(AudioClip))) f.SetValue(sonidos, new AudioClip(f.Name));
             foreach (var f in typeof(Sonidos).GetFields().Where(f => f.FieldType == typeof(AudioClip[]))) f.SetValue(sonidos, new[] { new AudioClip(f.Name + "_1"), new AudioClip(f.Name + "_2") });
@@ -51,7 +50,7 @@ namespace Example
 
             // The player, its ragdoll and the camera rig.
             var jugador = At("Jugador", new Vector3(0, 0.825f, 0)).Layer("Jugador", "Jugador");
-            var cc = jugador.Add<CharacterController>(c => { c.height = 1.65f; c.radius = 0.3f; });
+            var cc = jugador.Add<CharacterController>(c => { c.height = 1.65f; c.radius = 0.3f; c.stepOffset = 0.4f; });
             var ojos = At("Ojos", new Vector3(0, 0.75f, 0), jugador);
             var pies = At("Pies", new Vector3(0, -0.6f, 0), jugador);
             var movimiento = jugador.Add<PlayerMovement>(m =>
@@ -171,7 +170,7 @@ namespace Example
                 return g;
             }
             var huesos = new[] { Hueso("Hueso_Cadera", new Vector3(0, 1, 0), new Vector3(0.4f, 0.3f, 0.3f)), Hueso("Hueso_Torso", new Vector3(0, 1.35f, 0), new Vector3(0.45f, 0.4f, 0.3f)),
-                Hueso("Hueso_Cabeza", new Vector3(0, 1.75f, 0), new Vector3(0.3f, 0.3f, 0.3f)), Hueso("Hueso_Pierna", new Vector3(0, 0.45f, 0), new Vector3(0.3f, 0.85f, 0.2f)) };
+                Hueso("Hueso_Cabeza", new Vector3(0, 1.65f, 0), new Vector3(0.3f, 0.3f, 0.3f)), Hueso("Hueso_Pierna", new Vector3(0, 0.45f, 0), new Vector3(0.3f, 0.85f, 0.2f)) };
             meat.Add<MrMeatBehaviour>(m =>
             {
                 m.anim = anim; m.eyesTrans = At("OjosMrMeat", new Vector3(0, 1.7f, 0.1f), meat).transform;

@@ -22,7 +22,6 @@ namespace Example
                 new ElementoTraducido { key = "creditos", ingles = "Credits", español = "Créditos" },
                 new ElementoTraducido { key = "salir", ingles = "Exit", español = "Salir" },
             });
-            Obj("PlaylistController").Add<PlaylistController>();
             Obj("Ajustes").Add<SettingsController>(s => s.urlTienda = "market://details?id=com.example.ucad");
 
             var canvas = Obj("MenuCanvas");

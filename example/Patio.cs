@@ -10,7 +10,6 @@ namespace Example
     {
         public static void Patio()
         {
-            Obj("PlaylistController").Add<PlaylistController>();
             var canvas = Obj("PatioCanvas");
             canvas.Add<Canvas>();
             var ext = Obj("Exterior").Add<Exterior>();

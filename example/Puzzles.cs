@@ -19,9 +19,9 @@ namespace Example
             g.Box(Vector3.one * size);
             return g;
         }
-        static T Item<T>(string name, int estacion, string key, float z = 1) where T : Objeto
+        static T Item<T>(string name, int estacion, string key, float z = 1, float size = 0.3f) where T : Objeto
         {
-            var g = Pieza(name, Estacion(estacion, z));
+            var g = Pieza(name, Estacion(estacion, z), null, "Elemento", size);
             g.Body();
             Solid("Estante_" + name, new Vector3(1.5f * estacion, 0.7f, z), new Vector3(0.4f, 1.4f, 0.3f));
             return g.Add<T>(o => o.nameKey = key);
@@ -68,7 +68,7 @@ namespace Example
             var esp = espejo.Add<Espejo>(e => { e.nameKey = "mirror"; e.vidrios = vidrios; });
             manoBambu.espejo = esp;
             Item<Bambu>("Cerbatana", 12, "blowgun").espejo = esp;
-            Item<Dardo>("Dardo", 13, "dart").bambu = manoBambu;
+            Item<Dardo>("Dardo", 13, "dart", 1, 0.1f).bambu = manoBambu;
 
             var cajaFuerteBase = At("CajaFuerteBase", Estacion(14)); cajaFuerteBase.Add<Animator>(a => a.AddClip("Abrir", 1));
             var cajaFuerte = Pieza("CajaFuerte", Estacion(14), cajaFuerteBase).Add<CajaFuerte>(c => { c.nameKey = "safe"; c.espejo = esp; });
@@ -91,7 +91,7 @@ namespace Example
             Pieza("CajaDeFusibles", Estacion(18), fusibles).Add<CajaDeFusibles>(c => c.nameKey = "fuse_box");
             var inestable = Pieza("Inestable", Estacion(18) + new Vector3(0, 1.1f, 0), fusibles, "Default");
             inestable.Box(new Vector3(1, 2.4f, 1.6f), new Vector3(0, -1.6f, -0.9f), true);
-            inestable.Body(); inestable.GetComponent<Rigidbody>().useGravity = true; inestable.Add<Inestable>();
+            inestable.Body(); inestable.Add<Inestable>();
             Solid("Estante_Fusibles", new Vector3(27, 0.7f, 1), new Vector3(0.4f, 1.4f, 0.3f));
 
             var traba = Pieza("TrabaElectricidad", Estacion(19));
@@ -131,7 +131,7 @@ namespace Example
             estado.madera = madera;
 
             var soplete = Pieza("Soplete", Estacion(27) + new Vector3(0, 1.45f, 0));
-            soplete.Body(); soplete.GetComponent<Rigidbody>().useGravity = true;
+            soplete.Body();
             soplete.Add<Soplete>(s => s.nameKey = "blowtorch");
             Solid("Estante_Soplete", new Vector3(40.5f, 0.7f, 1), new Vector3(0.4f, 1.4f, 0.3f));
             estado.soplete = soplete;

@@ -14,6 +14,9 @@ namespace Example
         public static void Boot()
         {
             Obj("MenuLoader").Add<MenuLoader>();
+            var musica = Obj("PlaylistController");
+            musica.Add<PlaylistController>();
+            Object.DontDestroyOnLoad(musica);
             Obj("AnalyticsManager").Add<AnalyticsManager>();
             Obj("MediationManager").Add<MediationManager>(m => m.testMode = true);
             Obj("AdsManager").Add<AdsManager>(a => a.placements = new List<AdPlacementData>

@@ -37,7 +37,7 @@ namespace Tests
 
         public string Todo => salida.ToString();
 
-        public void Dispose() => Engine.Out = Console.Out;
+        public void Dispose() { Engine.Out = Console.Out; File.WriteAllText("/tmp/partida.txt", Todo); }
     }
 }
 

@@ -55,6 +55,7 @@ namespace UnityEngine
         {
             if (c is Collider col) Physics.colliders.Add(col);
             if (c is Rigidbody rb) Physics.bodies.Add(rb);
+            if (c is SpringJoint j) Physics.joints.Add(j);
             if (!Building && c is MonoBehaviour mb && c.gameObject.activeInHierarchy) Wake(mb);
         }
         static void Wake(MonoBehaviour mb)
@@ -104,6 +105,7 @@ namespace UnityEngine
             if (c is MonoBehaviour mb) { StopCoroutines(mb, x => true); invokes.RemoveAll(i => i.mb == mb); }
             if (c is Collider col) Physics.colliders.Remove(col);
             if (c is Rigidbody rb) Physics.bodies.Remove(rb);
+            if (c is SpringJoint j) Physics.joints.Remove(j);
         }
 
         // ---- messages ----
@@ -231,11 +233,12 @@ namespace UnityEngine
             var live = Behaviours();
             foreach (var mb in live) if (!mb.started && Alive(mb)) { mb.started = true; Send(mb, "Start"); }
             BeforeUpdate?.Invoke();
-            foreach (var mb in Behaviours()) if (mb.started && Alive(mb)) Send(mb, "Update");
+            live = Behaviours();
+            foreach (var mb in live) if (mb.started && Alive(mb)) Send(mb, "Update");
             RunCoroutines(0);
             RunInvokes();
             DG.Tweening.DOTween.Step(Time.deltaTime);
-            foreach (var mb in Behaviours()) if (mb.started && Alive(mb)) Send(mb, "LateUpdate");
+            foreach (var mb in live) if (mb.started && Alive(mb)) Send(mb, "LateUpdate");
             RunCoroutines(2);
             Input.EndFrame();
             SceneLoads();

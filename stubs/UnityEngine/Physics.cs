@@ -67,6 +67,25 @@ namespace UnityEngine
         public Vector3 size = Vector3.one;
         public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
         internal virtual Vector3 LocalSize => size;
+        int boundsFrame = -1;
+        Bounds cached;
+        Rigidbody body;
+        bool moves;
+        /// <summary>The bounds as of this frame for colliders that only scripts move; fresh for bodies and controllers.</summary>
+        internal Bounds FrameBounds
+        {
+            get
+            {
+                if (boundsFrame != Time.frameCount)
+                {
+                    body = attachedRigidbody; moves = this is CharacterController || (body != null && !body.isKinematic);
+                    cached = bounds; boundsFrame = Time.frameCount;
+                    return cached;
+                }
+                return moves ? bounds : cached;
+            }
+        }
+        internal Rigidbody FrameBody { get { if (boundsFrame != Time.frameCount) _ = FrameBounds; return body; } }
         internal bool Live => !destroyed && enabled && gameObject.activeInHierarchy;
         internal Vector3 WorldCenter => transform.TransformPoint(center);
         internal Vector3 Half { get { var s = Vector3.Scale(transform.lossyScale, LocalSize) / 2; return new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z)); } }
@@ -188,6 +207,7 @@ namespace UnityEngine
         public static string[] layerNames = new string[32];
         internal static readonly List<Collider> colliders = new List<Collider>();
         internal static readonly List<Rigidbody> bodies = new List<Rigidbody>();
+        internal static readonly List<SpringJoint> joints = new List<SpringJoint>();
         static readonly bool[,] ignored = new bool[32, 32];
         static HashSet<(Collider, Collider)> triggerPairs = new HashSet<(Collider, Collider)>();
         static readonly HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>();
@@ -195,7 +215,7 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            colliders.Clear(); bodies.Clear(); triggerPairs.Clear(); contacts.Clear();
+            colliders.Clear(); bodies.Clear(); joints.Clear(); triggerPairs.Clear(); contacts.Clear();
             Array.Clear(ignored, 0, ignored.Length);
             layerNames = new string[32]; layerNames[0] = "Default"; layerNames[1] = "TransparentFX"; layerNames[2] = "Ignore Raycast"; layerNames[4] = "Water"; layerNames[5] = "UI";
         }
@@ -219,23 +239,28 @@ namespace UnityEngine
         public static bool Linecast(Vector3 a, Vector3 b, int mask = DefaultRaycastLayers) => Raycast(a, b - a, (b - a).magnitude, mask);
         public static bool Linecast(Vector3 a, Vector3 b, out RaycastHit hit, int mask = DefaultRaycastLayers) => Raycast(a, b - a, out hit, (b - a).magnitude, mask);
 
-        static bool Collides(Collider a, Collider b)
-        {
-            if (a == b || !b.Live || b.isTrigger || ignored[a.gameObject.layer, b.gameObject.layer]) return false;
-            var ra = a.attachedRigidbody; var rb = b.attachedRigidbody;
-            if (ra != null && rb != null && (ra == rb || a.transform.root == b.transform.root)) return false;
-            if (a.transform.IsChildOf(b.transform) || b.transform.IsChildOf(a.transform)) return false;
-            return a.bounds.Overlaps(b.bounds);
-        }
         /// <summary>The solid colliders that the given one overlaps now.</summary>
-        internal static IEnumerable<Collider> Blockers(Collider a) => colliders.ToList().Where(b => Collides(a, b));
+        internal static IEnumerable<Collider> Blockers(Collider a)
+        {
+            Bounds ab = a.bounds; Rigidbody ra = a.attachedRigidbody; int la = a.gameObject.layer;
+            var found = new List<Collider>();
+            foreach (var b in colliders)
+            {
+                if (a == b || b.isTrigger || ignored[la, b.gameObject.layer] || !b.Live || !ab.Overlaps(b.FrameBounds)) continue;
+                var rb = b.FrameBody;
+                if (ra != null && rb != null && (ra == rb || a.transform.root == b.transform.root)) continue;
+                if (a.transform.IsChildOf(b.transform) || b.transform.IsChildOf(a.transform)) continue;
+                found.Add(b);
+            }
+            return found;
+        }
         static bool IsChildOf(this Transform t, Transform p) { for (var x = t.parent; x != null; x = x.parent) if (x == p) return true; return false; }
 
         /// <summary>One fixed step: springs, bodies, then trigger enter/stay/exit.</summary>
         internal static void Step(float dt)
         {
-            foreach (var j in Object.FindObjectsOfType<SpringJoint>())
-                if (j.connectedBody && !j.connectedBody.isKinematic)
+            foreach (var j in joints.ToList())
+                if (j.gameObject.activeInHierarchy && j.connectedBody && !j.connectedBody.isKinematic)
                 {
                     var b = j.connectedBody;
                     b.velocity += (j.transform.position - b.transform.position) * j.spring * dt - b.velocity * j.damper * dt;
@@ -266,10 +291,12 @@ namespace UnityEngine
             }
             var pairs = new HashSet<(Collider, Collider)>();
             var live = colliders.Where(c => c.Live).ToList();
-            var movers = live.Where(c => c is CharacterController || c.attachedRigidbody != null).ToList();
+            var withBody = new HashSet<GameObject>(bodies.Where(b => !b.destroyed).Select(b => b.gameObject));
+            bool HasBody(Transform x) { for (; x != null; x = x.parent) if (withBody.Contains(x.gameObject)) return true; return false; }
+            var movers = live.Where(c => c is CharacterController || HasBody(c.transform)).ToList();
             foreach (var t in live.Where(c => c.isTrigger))
                 foreach (var m in movers)
-                    if (m != t && !ignored[t.gameObject.layer, m.gameObject.layer] && t.bounds.Overlaps(m.bounds)) pairs.Add((t, m));
+                    if (m != t && !ignored[t.gameObject.layer, m.gameObject.layer] && t.FrameBounds.Overlaps(m.FrameBounds)) pairs.Add((t, m));
             foreach (var p in pairs)
             {
                 string msg = triggerPairs.Contains(p) ? "OnTriggerStay" : "OnTriggerEnter";
