@@ -110,7 +110,7 @@ namespace Example
             });
             var config = Obj("CartelConfiguracion", ui, null, false);
             Button("Resumir", config, () => GameSceneController.instance.OnPause(false)).Add<BotonResumir>();
-            Image("Menu", config).Add<BotonMenu>();
+            Button("Menu", config, () => GameSceneController.instance.OnBackToMenu()).Add<BotonMenu>();
             var hora = Obj("Hora", ui, null, false); hora.Add<TMPro.TextMeshProUGUI>(); hora.Add<UI_Hora>();
             var parpado = Obj("Parpado", ui, null, false); parpado.Add<Animator>(a => a.AddClip("Parpado2", 5.3333f));
             ui.Add<UI_Canvas>(u =>
@@ -176,7 +176,7 @@ namespace Example
                 m.anim = anim; m.eyesTrans = At("OjosMrMeat", new Vector3(0, 1.7f, 0.1f), meat).transform;
                 m.eyesSkinned = Obj("MallaOjos", meat).Add<SkinnedMeshRenderer>();
                 m.ragdollJoints = huesos.Select(h => new RagDollItem { rb = h.GetComponent<Rigidbody>() }).ToList();
-                m.layersToCheckifSeePlayer = LayerMask.GetMask("Jugador", "Estatico");
+                m.layersToCheckifSeePlayer = LayerMask.GetMask("Jugador", "Estatico", "Elemento");
                 m.layersToCheckDoors = LayerMask.GetMask("PisoAgente", "Elemento");
                 m.characterSpeed = 2.5f; m.sleepTime = 45; m.endReachedDistance = 0.3f;
             });
