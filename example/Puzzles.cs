@@ -189,9 +189,9 @@ namespace Example
             Button("BotonRender2", ui, () => { }).Add<DesactivarElementos>(d => d.tipo = DesactivarElementos.Tipo.Tipo2);
             foreach (var n in new[] { "ParedCuartoIzq", "ParedCuartoDer" }) GameObject.Find(n).Add<MeshRenderer>(r => r.materials = new[] { new Material("pared") });
 
-            var radio = At("Radio", new Vector3(5, 1, 6));
+            var radio = At("Radio", new Vector3(-0.5f, 1, 8));
             radio.Add<AudioCorrector>(a => a.fuentes = new[] { radio.Add<AudioSource>(s => s.volume = 0.5f) });
-            var perro = At("Perro", new Vector3(-16, 0.5f, 0));
+            var perro = At("Perro", new Vector3(3, 0.5f, -2));
             perro.Add<AudioSource>().enabled = false;
             var zonaPerro = At("ZonaPerro", Vector3.zero, perro); zonaPerro.Box(new Vector3(2, 2, 3), null, true); zonaPerro.Add<ZonaPerro>();
             Obj("Policia").Add<PatrullaDePolicia>();

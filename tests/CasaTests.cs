@@ -146,5 +146,21 @@ namespace Tests
             Assert.Equal(-1.5f, Cuerpo.position.z, 1);
             Assert.True(PlayerMovement.instance.canControl);
         }
+    
+        [Fact]
+        public void TheUnstableObjectMakesNoiseOnlyOnItsFirstLanding()
+        {
+            using var p = new Partida();
+            p.AlJuego(0);
+            MrMeatBehaviour.instance.BlockMrMeat();
+            string s = p.Estacion(18) + p.Jugar("wait 1.5");
+            Assert.Single(s.Split((char)10), l => l.StartsWith("[sound] caida_objeto"));
+            var inestable = Get<Inestable>("Inestable");
+            Assert.True(inestable.caido);
+            inestable.GetComponent<Rigidbody>().velocity = new Vector3(0, 3, 0);
+            s = p.Jugar("wait 1.5");
+            Assert.True(inestable.transform.position.y < 2);
+            Assert.DoesNotContain("caida_objeto", s);
+        }
     }
 }

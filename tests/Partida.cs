@@ -27,17 +27,19 @@ namespace Tests
             Engine.Out = salida;
         }
 
-        /// <summary>Types the commands; returns what they printed.</summary>
+        int leido;
+        /// <summary>Types the commands; returns what was printed since the last call.</summary>
         public string Jugar(params string[] comandos)
         {
-            int desde = salida.GetStringBuilder().Length;
             foreach (var c in comandos) Host.Do(c);
-            return salida.ToString().Substring(desde);
+            string s = salida.ToString().Substring(leido);
+            leido += s.Length;
+            return s;
         }
 
         public string Todo => salida.ToString();
 
-        public void Dispose() { Engine.Out = Console.Out; File.WriteAllText("/tmp/partida.txt", Todo); }
+        public void Dispose() => Engine.Out = Console.Out;
     }
 }
 
