@@ -28,8 +28,16 @@ namespace Example
             Engine.Scenes.Add(("EscenaPatio", Scenes.Patio));
             Engine.Scenes.Add(("EscenaJuego", Scenes.Juego));
             Engine.Scenes.Add(("EscenaSalida", Scenes.Salida));
+            archivos = Archivos();
             Engine.LoadNow(0);
         }
+
+        // Files the game writes under its data folder (PlayerPrefs aside) are printed after each command.
+        static System.Collections.Generic.Dictionary<string, (long, DateTime)> archivos;
+        static System.Collections.Generic.Dictionary<string, (long, DateTime)> Archivos() =>
+            !System.IO.Directory.Exists(Application.persistentDataPath) ? new System.Collections.Generic.Dictionary<string, (long, DateTime)>() :
+            System.IO.Directory.GetFiles(Application.persistentDataPath).Where(f => System.IO.Path.GetFileName(f) != "playerprefs.txt")
+                .ToDictionary(f => f, f => (new System.IO.FileInfo(f).Length, System.IO.File.GetLastWriteTimeUtc(f)));
 
         static float F(string s) => float.Parse(s, CultureInfo.InvariantCulture);
 
@@ -66,6 +74,9 @@ namespace Example
             }
             catch (HostError e) { Engine.Log("[host] " + e.Message); }
             catch (IndexOutOfRangeException) { Engine.Log("[host] missing argument: " + line); }
+            var ahora = Archivos();
+            foreach (var f in ahora) if (!archivos.TryGetValue(f.Key, out var antes) || antes != f.Value) Engine.Log("[file] " + f.Key);
+            archivos = ahora;
         }
 
         class HostError : Exception { public HostError(string m) : base(m) { } }

@@ -85,7 +85,6 @@ namespace Tests
             Assert.Equal("05:00", e.ObtenerHoraEnTexto());
             e.SumarHora();
             Assert.True(e.SinVidas());
-            var legs = GameObject.Find("RagdollJugador");
             p.Jugar("tap Agacharse");
             Object.FindObjectOfType<PlayerRagDoll>().OnDie(DieReason.MRMEAT);
             Assert.Null(GameObject.Find("RagdollPiernas"));
@@ -164,9 +163,16 @@ namespace Tests
             float t = Time.time;
             p.Jugar("wait 2");
             Assert.Equal(t, Time.time);
+            Object.FindObjectOfType<Gancho>().destruir();
+            MrMeatBehaviour.instance.OnShoot(MrMeatBehaviour.instance.ragdollJoints[0].rb.transform);
+            p.Jugar("wait 50");
+            Assert.NotNull(GameObject.Find("Gancho"));
+            Assert.Equal(MrMeatBehaviour.MrMeatState.DEAD, MrMeatBehaviour.instance.state);
             s = p.Jugar("tap Resumir");
             Assert.Contains("[hide] CartelConfiguracion", s);
             Assert.Equal(1, Time.timeScale);
+            p.Jugar("wait 3.1");
+            Assert.Null(GameObject.Find("Gancho"));
             s = p.Jugar("pause on");
             Assert.Contains("[ads] application pause True", s);
             Assert.Equal(0, Time.timeScale);

@@ -17,6 +17,7 @@ namespace Tests
             Assert.Single(s.Split((char)10), l => l.EndsWith(" hidden") && l.StartsWith("[canvas]"));
             Assert.Contains("[canvas] PatioCanvas shown".Replace("PatioCanvas", Object.FindObjectOfType<Canvas>().name), s);
             var foto = Path.Combine(p.Datos, "shared img.png");
+            Assert.Contains("[file] " + foto, s);
             Assert.Equal(new byte[] { 137, 80, 78, 71 }, File.ReadAllBytes(foto).Take(4));
             s = p.Jugar("tap BotonCaptura");
             string ruta = s.Split('\n').First(l => l.StartsWith("[file] ")).Substring(7);

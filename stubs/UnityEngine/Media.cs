@@ -184,7 +184,6 @@ namespace UnityEngine
         public static void CaptureScreenshot(string path)
         {
             File.WriteAllBytes(path, Png.Blank(Screen.width, Screen.height));
-            Engine.Log("[file] " + path);
         }
     }
     static class Png
