@@ -38,7 +38,7 @@ namespace Example
             Solid("ParedCuartoIzq", new Vector3(-10.5f, 1.5f, 3), new Vector3(19, 3, 0.2f));
             Solid("ParedCuartoDer", new Vector3(30, 1.5f, 3), new Vector3(60, 3, 0.2f));
             Solid("ParedFondo", new Vector3(20, 1.5f, 12), new Vector3(80, 3, 0.2f));
-            var puerta = At("PuertaCuarto", new Vector3(-1, 0, 3)).Layer("Elemento");
+            var puerta = At("PuertaCuarto", new Vector3(-1, 0, 3)).Layer("ElementoConColision");
             puerta.Box(new Vector3(1, 2, 0.1f), new Vector3(0.5f, 1, 0));
             puerta.Add<ContainerBehaviour>(c =>
             {
@@ -150,11 +150,11 @@ namespace Example
                 => At("Punto_" + place + "_" + x + "_" + z, new Vector3(x, 0, z)).Add<PositionBehaviour>(p => { p.place = place; p.isCenter = centro; p.canStartMrMeat = inicio; p.onlyIfFollowingPlayer = siguiendo; });
             Punto(PositionPlace.Downstairs, 0, 6, true, true); Punto(PositionPlace.Downstairs, 4, 9); Punto(PositionPlace.Downstairs, -4, 9, false, true);
             Punto(PositionPlace.Oficina, 10, 8, true); Punto(PositionPlace.Oficina, 14, 8);
-            Punto(PositionPlace.SalonMediano, 6, -1.5f, true); Punto(PositionPlace.SalonMediano, 12, -1.5f);
-            Punto(PositionPlace.habitacionMama, -6, -1.5f, true, false, true);
+            Punto(PositionPlace.SalonMediano, -7, -2, true); Punto(PositionPlace.SalonMediano, -10, -2);
+            Punto(PositionPlace.habitacionMama, 6, -1.5f, true, false, true);
 
             var meat = At("MrMeat", new Vector3(0, 0, 8)).Layer("Enemigo");
-            meat.Add<CharacterController>(c => { c.height = 1.9f; c.radius = 0.3f; c.center = new Vector3(0, 0.95f, 0); });
+            meat.Add<CharacterController>(c => { c.height = 1.9f; c.radius = 0.3f; c.stepOffset = 0.4f; c.center = new Vector3(0, 0.95f, 0); });
             var anim = meat.Add<Animation>(a =>
             {
                 a.AddClip("idle1", 3, WrapMode.Loop); a.AddClip("idle2", 2.5f); a.AddClip("idle3", 4);
@@ -176,8 +176,8 @@ namespace Example
                 m.anim = anim; m.eyesTrans = At("OjosMrMeat", new Vector3(0, 1.7f, 0.1f), meat).transform;
                 m.eyesSkinned = Obj("MallaOjos", meat).Add<SkinnedMeshRenderer>();
                 m.ragdollJoints = huesos.Select(h => new RagDollItem { rb = h.GetComponent<Rigidbody>() }).ToList();
-                m.layersToCheckifSeePlayer = LayerMask.GetMask("Jugador", "Estatico", "Elemento");
-                m.layersToCheckDoors = LayerMask.GetMask("PisoAgente", "Elemento");
+                m.layersToCheckifSeePlayer = LayerMask.GetMask("Jugador", "Estatico", "ElementoConColision");
+                m.layersToCheckDoors = LayerMask.GetMask("PisoAgente", "ElementoConColision");
                 m.characterSpeed = 2.5f; m.sleepTime = 45; m.endReachedDistance = 0.3f;
             });
         }

@@ -189,7 +189,7 @@ namespace Example
             Button("BotonRender2", ui, () => { }).Add<DesactivarElementos>(d => d.tipo = DesactivarElementos.Tipo.Tipo2);
             foreach (var n in new[] { "ParedCuartoIzq", "ParedCuartoDer" }) GameObject.Find(n).Add<MeshRenderer>(r => r.materials = new[] { new Material("pared") });
 
-            var radio = At("Radio", new Vector3(-0.5f, 1, 8));
+            var radio = At("Radio", new Vector3(-2, 1, 1.2f));
             radio.Add<AudioCorrector>(a => a.fuentes = new[] { radio.Add<AudioSource>(s => s.volume = 0.5f) });
             var perro = At("Perro", new Vector3(3, 0.5f, -2));
             perro.Add<AudioSource>().enabled = false;

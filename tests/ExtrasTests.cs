@@ -56,7 +56,7 @@ namespace Tests
             var radio = GameObject.Find("Radio").GetComponent<AudioSource>();
             p.Jugar("wait 1");
             Assert.Equal(0.5f, radio.volume, 2);
-            p.Estacion(2); p.Jugar("wait 2");
+            p.Ir(-2); p.Jugar("wait 2");
             Assert.Equal(0.1f, radio.volume, 2);
             p.Ir(0); p.Jugar("wait 2");
             Assert.Equal(0.5f, radio.volume, 2);
