@@ -58,7 +58,8 @@ namespace Pathfinding
                         for (int dz = -1; dz <= 1; dz++)
                         {
                             int nx = x + dx, nz = z + dz;
-                            if ((dx != 0 || dz != 0) && nx >= 0 && nz >= 0 && nx < countX && nz < countZ && grid[x, z].Walkable && grid[nx, nz].Walkable)
+                            if ((dx != 0 || dz != 0) && nx >= 0 && nz >= 0 && nx < countX && nz < countZ && grid[x, z].Walkable && grid[nx, nz].Walkable
+                                && grid[nx, z].Walkable && grid[x, nz].Walkable)   // no diagonal past a blocked corner
                                 grid[x, z].links.Add(grid[nx, nz]);
                         }
             Scan();
@@ -110,6 +111,8 @@ namespace Pathfinding
         public float maxSpeed = 1, endReachedDistance = 0.2f, rotationSpeed = 360;
         public CharacterController controller;
         Vector3 searched = new Vector3(float.NaN, 0, 0);
+        float lastSearch;
+        public float repathRate = 0.5f, pickNextWaypointDist = 0.6f;
         List<Vector3> waypoints = new List<Vector3>();
         bool reached;
 
@@ -124,9 +127,11 @@ namespace Pathfinding
         protected virtual void Update()
         {
             if (float.IsInfinity(destination.x) || AstarPath.active == null) return;
-            if (float.IsNaN(searched.x) || Vector3.Distance(searched, destination) > 0.1f)
+            // A new destination is searched at once; a kept one again every repathRate while it is not reached.
+            if (float.IsNaN(searched.x) || Vector3.Distance(searched, destination) > 0.1f
+                || Time.time - lastSearch >= repathRate && Flat(destination - GetFeetPosition()).magnitude > endReachedDistance)
             {
-                searched = destination;
+                searched = destination; lastSearch = Time.time;
                 var p = AstarPath.active.FindPath(GetFeetPosition(), destination);
                 if (!p.error) OnPathComplete(p);
             }
@@ -134,7 +139,7 @@ namespace Pathfinding
             if (canMove)
             {
                 float step = maxSpeed * Time.deltaTime;
-                while (waypoints.Count > 1 && Flat(waypoints[0] - pos).magnitude < 0.05f) waypoints.RemoveAt(0);
+                while (waypoints.Count > 1 && Flat(waypoints[0] - pos).magnitude < pickNextWaypointDist) waypoints.RemoveAt(0);
                 if (waypoints.Count > 0)
                 {
                     Vector3 d = Flat(waypoints[0] - pos);
