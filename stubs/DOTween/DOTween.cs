@@ -8,8 +8,8 @@ using UnityEngine;
 namespace DG.Tweening
 {
     public delegate void TweenCallback();
-    public enum Ease { Unset, Linear, InQuad, OutQuad, InOutQuad, InSine, OutSine, InOutSine }
-    public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
+    public enum Ease { OutQuad, Linear }
+    public enum RotateMode { Fast }
 
     public class Tween
     {
@@ -23,16 +23,7 @@ namespace DG.Tweening
         internal float Eval(float t)
         {
             if (curve != null) return curve.Evaluate(t);
-            switch (ease)
-            {
-                case Ease.Linear: return t;
-                case Ease.InQuad: return t * t;
-                case Ease.InOutQuad: return t < 0.5f ? 2 * t * t : 1 - (float)Math.Pow(-2 * t + 2, 2) / 2;
-                case Ease.InSine: return 1 - (float)Math.Cos(t * Math.PI / 2);
-                case Ease.OutSine: return (float)Math.Sin(t * Math.PI / 2);
-                case Ease.InOutSine: return -((float)Math.Cos(Math.PI * t) - 1) / 2;
-                default: return 1 - (1 - t) * (1 - t);
-            }
+            return ease == Ease.Linear ? t : 1 - (1 - t) * (1 - t);
         }
         class Waiter : CustomYieldInstruction { public Tween t; public override bool keepWaiting => t.active; }
         public CustomYieldInstruction WaitForCompletion() => new Waiter { t = this };

@@ -13,7 +13,6 @@ namespace DarkTonic.MasterAudio
     public class PlaySoundResult
     {
         public SoundGroupVariation ActingVariation;
-        public bool SoundPlayed = true;
     }
 
     public static class MasterAudio

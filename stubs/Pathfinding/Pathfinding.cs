@@ -24,7 +24,6 @@ namespace Pathfinding
     {
         internal bool walkableOnly;
         public static NNConstraint Default => new NNConstraint { walkableOnly = true };
-        public static NNConstraint None => new NNConstraint();
     }
     public class Path
     {
@@ -118,7 +117,6 @@ namespace Pathfinding
 
         public Vector3 steeringTarget => waypoints.Count > 0 ? waypoints[0] : transform.position;
         public Vector3 simulatedPosition { get => transform.position; set => transform.position = value; }
-        public bool reachedEndOfPath => reached;
         public Vector3 GetFeetPosition() => transform.position;
 
         public virtual void OnTargetReached() { }

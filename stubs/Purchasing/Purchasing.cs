@@ -22,13 +22,12 @@ namespace UnityEngine.Purchasing
     public enum InitializationFailureReason { PurchasingUnavailable, NoProductsAvailable, AppNotKnown }
 
     public class ProductDefinition { public string id, storeSpecificId; public ProductType type; }
-    public class ProductMetadata { public decimal localizedPrice; public string isoCurrencyCode = "USD"; }
+    public class ProductMetadata { public decimal localizedPrice; }
     public class Product
     {
         public ProductDefinition definition;
         public ProductMetadata metadata = new ProductMetadata();
         public string receipt, transactionID;
-        public bool hasReceipt => !string.IsNullOrEmpty(receipt);
     }
     public class ProductCollection
     {

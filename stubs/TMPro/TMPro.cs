@@ -13,7 +13,6 @@ namespace TMPro
         public override string ToString() => GetType().Name + " text=\"" + text + "\" alpha=" + color.a.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture);
     }
     public class TextMeshProUGUI : TMP_Text { }
-    public class TextMeshPro : TMP_Text { }
 
     public class TMP_Dropdown : UnityEngine.UI.Selectable
     {

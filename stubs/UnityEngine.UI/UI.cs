@@ -7,18 +7,14 @@ namespace UnityEngine.EventSystems
 {
     public interface IEventSystemHandler { }
     public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
-    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
-    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
     public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
     public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
     public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
     public class BaseEventData { }
     public class PointerEventData : BaseEventData
     {
-        public Vector2 position, delta, pressPosition;
-        public GameObject pointerDrag;
+        public Vector2 position, delta;
     }
-    public class EventSystem : MonoBehaviour { }
 }
 
 namespace UnityEngine.UI
@@ -31,11 +27,9 @@ namespace UnityEngine.UI
     public class Image : Graphic
     {
         public Sprite sprite;
-        public float fillAmount = 1;
         protected override void OnEnabledChanged() => Engine.Log("[image] " + name + (enabled ? " shown" : " hidden"));
         public override string ToString() => "Image enabled=" + enabled + " sprite=" + (sprite ? sprite.name : "-") + " alpha=" + color.a.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture);
     }
-    public class RawImage : Graphic { }
     public class Text : Graphic
     {
         string _text = "";

@@ -15,7 +15,7 @@ namespace UnityEngine
 
         static readonly List<GameObject> objects = new List<GameObject>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        class Inv { public MonoBehaviour mb; public string name; public float time, rate; }
+        class Inv { public MonoBehaviour mb; public string name; public float time; }
         static readonly List<Inv> invokes = new List<Inv>();
         public static bool Building;
         public static bool QuitRequested;
@@ -180,7 +180,6 @@ namespace UnityEngine
                 if (y is System.Collections.IEnumerator inner && !(y is CustomYieldInstruction)) { c.stack.Push(inner); continue; }
                 if (y is Coroutine other && other.done) continue;
                 if (y is WaitForSeconds w) c.waiting = Time.time + w.seconds;
-                else if (y is WaitForSecondsRealtime wr) c.waiting = -(Time.unscaledTime + wr.seconds) - 1;
                 else c.waiting = y;
                 return;
             }
@@ -193,8 +192,7 @@ namespace UnityEngine
             switch (c.waiting)
             {
                 case null: return phase == 0;
-                case float t when t >= 0: return phase == 0 && Time.time >= t;
-                case float t: return phase == 0 && Time.unscaledTime >= -t - 1;
+                case float t: return phase == 0 && Time.time >= t;
                 case WaitForEndOfFrame _: return phase == 2;
                 case WaitForFixedUpdate _: return phase == 1;
                 case Coroutine o: return phase == 0 && o.done;
@@ -205,7 +203,7 @@ namespace UnityEngine
         static void RunCoroutines(int phase) { foreach (var c in coroutines.ToList()) if (Ready(c, phase)) Step(c); }
 
         // ---- invoke ----
-        internal static void AddInvoke(MonoBehaviour mb, string name, float t, float rate) => invokes.Add(new Inv { mb = mb, name = name, time = Time.time + t, rate = rate });
+        internal static void AddInvoke(MonoBehaviour mb, string name, float t) => invokes.Add(new Inv { mb = mb, name = name, time = Time.time + t });
         internal static void CancelInvoke(MonoBehaviour mb, string name) => invokes.RemoveAll(i => i.mb == mb && (name == null || i.name == name));
         internal static bool IsInvoking(MonoBehaviour mb, string name) => invokes.Any(i => i.mb == mb && (name == null || i.name == name));
         static void RunInvokes()
@@ -213,7 +211,7 @@ namespace UnityEngine
             foreach (var i in invokes.OrderBy(i => i.time).ToList())
             {
                 if (!invokes.Contains(i) || i.time > Time.time) continue;
-                if (i.rate > 0) i.time += i.rate; else invokes.Remove(i);
+                invokes.Remove(i);
                 if (!i.mb.destroyed) Send(i.mb, i.name);
             }
         }
@@ -256,7 +254,6 @@ namespace UnityEngine
             if (pendingScene < 0) return;
             int idx = pendingScene; pendingScene = -1;
             LoadNow(idx);
-            if (ready != null) ready.isDone = true;
         }
         public static void LoadNow(int index)
         {
@@ -278,8 +275,6 @@ namespace UnityEngine
     {
         public static float time, deltaTime, unscaledDeltaTime, unscaledTime, timeScale = 1, fixedDeltaTime = Engine.FrameTime;
         public static int frameCount;
-        public static float realtimeSinceStartup => unscaledTime;
-        public static float fixedTime => time;
     }
 
     public static class Debug
@@ -288,7 +283,5 @@ namespace UnityEngine
         public static void LogWarning(object m) => Engine.Log("[warning] " + m);
         public static void LogError(object m) => Engine.Log("[error] " + m);
         public static void LogException(Exception e) => Engine.LogException(e);
-        public static void DrawRay(Vector3 a, Vector3 b, Color c = default) { }
-        public static void DrawLine(Vector3 a, Vector3 b, Color c = default) { }
     }
 }

@@ -13,12 +13,10 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float volume = 1, pitch = 1, spatialBlend;
-        public bool loop, playOnAwake = true, mute;
+        public float volume = 1;
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = true; Engine.Log("[sound] " + name + " plays " + (clip ? clip.name : "")); }
         public void Stop() { isPlaying = false; }
-        public void PlayOneShot(AudioClip c, float v = 1) => Engine.Log("[sound] " + name + " plays " + (c ? c.name : ""));
         protected override void OnEnabledChanged() => Engine.Log("[sound] " + name + (enabled ? " source on" : " source off"));
         public static void PlayClipAtPoint(AudioClip c, Vector3 p, float v = 1) => Engine.Log("[sound] " + (c ? c.name : "(no clip)") + " at " + p);
         public override string ToString() => "AudioSource volume=" + volume.ToString("0.###", System.Globalization.CultureInfo.InvariantCulture) + " enabled=" + enabled;
@@ -106,7 +104,6 @@ namespace UnityEngine
         public AnimationState this[string n] { get { states.TryGetValue(n, out var s); return s; } }
         public bool isPlaying => current != null;
         public bool Play(string n) { PlayClip(n); return true; }
-        public bool Play() { if (current != null) PlayClip(current.name); return true; }
         public void CrossFade(string n, float fade = 0.3f) => PlayClip(n);
         public void Stop() { current = null; }
         protected override void Finished() { }
@@ -114,19 +111,16 @@ namespace UnityEngine
 
     public class Animator : ClipPlayer
     {
-        public float speed = 1;
         /// <summary>The controller's entry state, played when the animator is enabled or rebound.</summary>
         public string defaultClip;
         void OnEnable() { if (current == null && defaultClip != null) PlayClip(defaultClip); }
         public void Play(string n, int layer = -1, float normalizedTime = 0) => PlayClip(n);
         public void Rebind() { current = null; t = 0; if (enabled && defaultClip != null) PlayClip(defaultClip); }
-        public void SetTrigger(string n) => PlayClip(n);
-        public void SetBool(string n, bool v) { }
     }
 
     public class Camera : Behaviour
     {
-        public float fieldOfView = 60, farClipPlane = 1000, nearClipPlane = 0.3f;
+        public float fieldOfView = 60, farClipPlane = 1000;
         public static Camera main => Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera")) ?? Object.FindObjectOfType<Camera>();
         public Ray ScreenPointToRay(Vector3 p)
         {
@@ -158,7 +152,6 @@ namespace UnityEngine
     {
         readonly Dictionary<int, float> weights = new Dictionary<int, float>();
         public void SetBlendShapeWeight(int i, float w) => weights[i] = w;
-        public float GetBlendShapeWeight(int i) => weights.TryGetValue(i, out var w) ? w : 0;
     }
     public class ParticleSystem : Component
     {
@@ -222,9 +215,7 @@ namespace UnityEngine
     {
         public Keyframe[] keys;
         public AnimationCurve(params Keyframe[] k) { keys = k; }
-        public static AnimationCurve Linear(float t0, float v0, float t1, float v1) => new AnimationCurve(new Keyframe(t0, v0), new Keyframe(t1, v1)) { smooth = false };
         public static AnimationCurve EaseInOut(float t0, float v0, float t1, float v1) => new AnimationCurve(new Keyframe(t0, v0), new Keyframe(t1, v1));
-        bool smooth = true;
         public float Evaluate(float t)
         {
             if (keys == null || keys.Length == 0) return t;
@@ -233,7 +224,7 @@ namespace UnityEngine
                 if (t <= keys[i].time)
                 {
                     float k = (t - keys[i - 1].time) / (keys[i].time - keys[i - 1].time);
-                    if (smooth) k = k * k * (3 - 2 * k);
+                    k = k * k * (3 - 2 * k);
                     return keys[i - 1].value + (keys[i].value - keys[i - 1].value) * k;
                 }
             return keys[keys.Length - 1].value;

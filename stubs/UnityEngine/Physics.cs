@@ -20,7 +20,6 @@ namespace UnityEngine
 
     public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
     public enum CollisionDetectionMode { Discrete, Continuous, ContinuousDynamic, ContinuousSpeculative }
-    public enum QueryTriggerInteraction { UseGlobal, Ignore, Collide }
 
     public struct RaycastHit
     {
@@ -120,18 +119,16 @@ namespace UnityEngine
     }
     public class BoxCollider : Collider { }
     public class MeshCollider : Collider { }
-    public class SphereCollider : Collider { public float radius = 0.5f; internal override Vector3 LocalSize => Vector3.one * radius * 2; }
-    public class CapsuleCollider : Collider { }
 
     public class CharacterController : Collider
     {
-        public float height = 2, radius = 0.5f, stepOffset = 0.3f, slopeLimit = 45;
+        public float height = 2, radius = 0.5f, stepOffset = 0.3f;
         public bool isGrounded { get; private set; }
         public Vector3 velocity { get; private set; }
         internal override Vector3 LocalSize => new Vector3(radius * 2, Math.Max(height, radius * 2), radius * 2);
-        public CollisionFlags Move(Vector3 motion)
+        public void Move(Vector3 motion)
         {
-            if (!Live) return CollisionFlags.None;
+            if (!Live) return;
             Vector3 start = transform.position;
             var touched = new List<Collider>();
             foreach (var c in Physics.Blockers(this).Where(c => c.attachedRigidbody == null || c.attachedRigidbody.isKinematic).ToList()) Depenetrate(c.bounds);
@@ -160,7 +157,6 @@ namespace UnityEngine
             velocity = Time.deltaTime > 0 ? (transform.position - start) / Time.deltaTime : Vector3.zero;
             foreach (var c in touched.Distinct())
                 Engine.SendToAll(gameObject, "OnControllerColliderHit", new ControllerColliderHit { collider = c, controller = this, point = c.bounds.center, moveDirection = motion.normalized });
-            return grounded ? CollisionFlags.Below : CollisionFlags.None;
         }
         /// <summary>Pushes the controller out of a solid box along the shortest way, upward when even.</summary>
         void Depenetrate(Bounds b)
@@ -172,15 +168,13 @@ namespace UnityEngine
         }
         public override string ToString() => "CharacterController enabled=" + enabled + " grounded=" + isGrounded + " height=" + height;
     }
-    [Flags] public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
 
     public class Rigidbody : Component
     {
-        public bool isKinematic, useGravity = true, detectCollisions = true;
+        public bool isKinematic, useGravity = true;
         public Vector3 velocity, angularVelocity;
-        public float mass = 1, drag, angularDrag = 0.05f;
+        public float mass = 1;
         public CollisionDetectionMode collisionDetectionMode;
-        public Vector3 position { get => transform.position; set => transform.position = value; }
         public void AddForce(Vector3 f, ForceMode mode = ForceMode.Force)
         {
             switch (mode)
@@ -222,7 +216,6 @@ namespace UnityEngine
         static Physics() { Reset(); }
 
         public static void IgnoreLayerCollision(int a, int b, bool ignore = true) { ignored[a, b] = ignore; ignored[b, a] = ignore; }
-        public static bool GetIgnoreLayerCollision(int a, int b) => ignored[a, b];
 
         public static bool Raycast(Vector3 o, Vector3 d, out RaycastHit hit, float max = float.PositiveInfinity, int mask = DefaultRaycastLayers)
         {

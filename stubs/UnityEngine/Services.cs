@@ -35,8 +35,6 @@ namespace UnityEngine
         public static bool GetKey(string k) => held.Contains(Norm(k));
         public static bool GetKey(KeyCode k) => held.Contains(Name(k));
         public static float GetAxis(string axis) => 0;
-        public static bool GetMouseButton(int b) => false;
-        public static bool GetMouseButtonDown(int b) => false;
     }
 
     public enum RuntimePlatform { LinuxPlayer, Android, IPhonePlayer, OSXPlayer, WindowsPlayer }
@@ -47,7 +45,6 @@ namespace UnityEngine
             ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "ucad-game");
         public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
         public static int targetFrameRate = -1;
-        public static bool isMobilePlatform => false;
         public static void OpenURL(string url) => Engine.Log("[url] " + url);
         public static void Quit() { Engine.Log("[quit]"); Engine.QuitRequested = true; }
     }
@@ -83,8 +80,6 @@ namespace UnityEngine
         public static int GetInt(string k, int d = 0) => Data.TryGetValue(k, out var v) && int.TryParse(v, NumberStyles.Integer, CultureInfo.InvariantCulture, out int r) ? r : d;
         public static float GetFloat(string k, float d = 0) => Data.TryGetValue(k, out var v) && float.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out float r) ? r : d;
         public static string GetString(string k, string d = "") => Data.TryGetValue(k, out var v) ? v : d;
-        public static void DeleteKey(string k) { if (Data.Remove(k)) Set("", null); }
-        public static void Save() { }
     }
 
     public static class QualitySettings
@@ -118,7 +113,6 @@ namespace UnityEngine
     {
         static readonly System.Text.Json.JsonSerializerOptions opts = new System.Text.Json.JsonSerializerOptions { IncludeFields = true };
         public static T FromJson<T>(string json) => System.Text.Json.JsonSerializer.Deserialize<T>(json, opts);
-        public static string ToJson(object o) => System.Text.Json.JsonSerializer.Serialize(o, o.GetType(), opts);
     }
 
     /// <summary>The Android Java bridge: calls are printed, nothing runs.</summary>
@@ -133,8 +127,6 @@ namespace UnityEngine
     {
         internal int sceneIndex;
         public bool allowSceneActivation = true;
-        public bool isDone { get; internal set; }
-        public float progress => isDone ? 1 : 0.9f;
     }
 }
 
@@ -165,7 +157,6 @@ namespace UnityEngine.SceneManagement
             Engine.asyncLoads.Add(op);
             return op;
         }
-        public static Scene GetActiveScene() => new Scene { buildIndex = Engine.CurrentScene, name = Engine.CurrentScene >= 0 ? Engine.Scenes[Engine.CurrentScene].name : "" };
     }
 }
 
@@ -178,14 +169,12 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> calls = new List<UnityAction>();
         public void AddListener(UnityAction a) => calls.Add(a);
-        public void RemoveAllListeners() => calls.Clear();
         public void Invoke() { foreach (var c in calls.ToList()) c(); }
     }
     public class UnityEvent<T>
     {
         readonly List<UnityAction<T>> calls = new List<UnityAction<T>>();
         public void AddListener(UnityAction<T> a) => calls.Add(a);
-        public void RemoveAllListeners() => calls.Clear();
         public void Invoke(T v) { foreach (var c in calls.ToList()) c(v); }
     }
 }
