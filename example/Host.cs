@@ -47,6 +47,7 @@ namespace Example
         {
             var a = line.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
             if (a.Length == 0) return;
+            if (Argumentos.TryGetValue(a[0], out int n) && a.Length <= n) { Engine.Log("[host] missing argument: " + line); return; }
             try
             {
                 switch (a[0])
@@ -75,17 +76,22 @@ namespace Example
                 }
             }
             catch (HostError e) { Engine.Log("[host] " + e.Message); }
-            catch (IndexOutOfRangeException) { Engine.Log("[host] missing argument: " + line); }
+            catch (Exception e) { Debug.LogException(e); }
             var ahora = Archivos();
             foreach (var f in ahora) if (!archivos.TryGetValue(f.Key, out var antes) || antes != f.Value) Engine.Log("[file] " + f.Key);
             archivos = ahora;
         }
 
+        static readonly System.Collections.Generic.Dictionary<string, int> Argumentos = new System.Collections.Generic.Dictionary<string, int>
+            { ["tap"] = 1, ["pick"] = 2, ["drag"] = 3, ["release"] = 1, ["key"] = 1, ["hold"] = 2, ["mouse"] = 2, ["wait"] = 1, ["show"] = 1, ["pause"] = 1 };
         class HostError : Exception { public HostError(string m) : base(m) { } }
         static GameObject Need(string name) => GameObject.Find(name) ?? throw new HostError("no active object named " + name);
 
         public static void Tap(GameObject g)
         {
+            // A UI control whose Image is off takes no pointer event, as in the engine.
+            var img = g.GetComponent<Image>();
+            if (img != null && !img.enabled) { Engine.Log("[host] " + g.name + " takes no tap: its image is off"); return; }
             var e = new PointerEventData { position = new Vector2(Screen.width / 2, Screen.height / 2) };
             foreach (var h in g.GetComponents<IPointerDownHandler>()) h.OnPointerDown(e);
             var b = g.GetComponent<Button>(); if (b != null && b.interactable) b.onClick.Invoke();

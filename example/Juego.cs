@@ -31,7 +31,7 @@ namespace Example
             Solid("Suelo", new Vector3(20, -0.5f, 1), new Vector3(80, 1, 24), "PisoAgente", "wood");
             Solid("SueloCrujiente", new Vector3(-3, -0.3f, 0), new Vector3(0.6f, 1, 3), "PisoAgente", "creak").Add<PisoCrujiente>();
             Solid("SueloAgua", new Vector3(-8, -0.3f, 0), new Vector3(2, 1, 3), "PisoAgente", "agua");
-            At("Agua", new Vector3(-8, 0.2f, 0)).Tag("agua").Box(new Vector3(2, 0.4f, 3), null, true);
+            At("Agua", new Vector3(-8, 0.35f, 0)).Tag("agua").Box(new Vector3(2, 0.4f, 3), null, true);
             Solid("SueloEscalera", new Vector3(-11, -0.3f, 0), new Vector3(1, 1, 3), "PisoAgente", "Escalera");
             Solid("TechoBajo", new Vector3(-5, 1.25f, 0), new Vector3(2, 0.5f, 3), "Techo");
             Solid("ParedBaja", new Vector3(-2, 1.5f, 0.8f), new Vector3(0.8f, 1, 0.1f));
@@ -132,7 +132,7 @@ namespace Example
             var armario = At("Armario", new Vector3(0, 0, -2.5f));
             var trigger = At("ArmarioTrigger", new Vector3(0, 0.8f, 0), armario);
             trigger.Box(new Vector3(1.2f, 1.6f, 1), null, true); trigger.Add<FastHiddingTrigger>();
-            armario.Add<FastHidding>(f => { f.hidePosition = At("PosEscondido", new Vector3(0, 0.825f, -1), armario).transform; f.leavePosition = At("PosSalida", new Vector3(0, 0.825f, 1), armario).transform; });
+            armario.Add<FastHidding>(f => { f.hidePosition = At("PosEscondido", new Vector3(0, 0.825f, -1), armario).transform; f.leavePosition = At("PosSalida", new Vector3(0, 0.825f, 0.5f), armario).transform; });
 
             Puzzles(estado, manoBambu, animCam, camara);
             Enemigo(jugador);

@@ -59,6 +59,7 @@ namespace Example
             estado.difficultySelection = drop.Add<TMP_Dropdown>(d =>
             {
                 foreach (var o in new[] { "Ghost", "Easy", "Normal", "Hard", "Extreme" }) d.options.Add(new TMP_Dropdown.OptionData(o));
+                d.value = 2;
                 d.onValueChanged.AddListener(v => estado.OnSelectDifficulty());
             });
             drop.Add<UI_SonidoAlClickear>();
@@ -68,7 +69,7 @@ namespace Example
             estado.difficulty_texts = cuadros.Add<UI_Cuadro>(u =>
             {
                 u.seleccion = estado.difficultySelection;
-                u.cuadros = new[] { "Fantasma", "Facil", "Normal", "Dificil", "Extrema" }.Select(n => Obj("Cuadro" + n, cuadros, null, false)).ToArray();
+                u.cuadros = new[] { "Fantasma", "Facil", "Normal", "Dificil", "Extrema" }.Select(n => Obj("Cuadro" + n, cuadros, null, n == "Normal")).ToArray();
             });
             Key("Jugar", carpeta, "jugar");
             Key("CerrarCarpeta", carpeta, "cerrarcarpeta");

@@ -84,7 +84,7 @@ namespace Example
             var cuad = cuadro.Add<Cuadro>(c => c.nameKey = "painting");
             var escopeta = Item<Escopeta>("Escopeta", 16, "shotgun", 1.3f);
             escopeta.cuadro = cuad;
-            escopeta.layersToCheckBones = LayerMask.GetMask("Hueso", "Elemento", "ElementoConColision", "Estatico");
+            escopeta.layersToCheckBones = LayerMask.GetMask("Hueso", "Elemento", "ElementoConColision", "Estatico", "RealTimeLight");
             Item<Cartucho>("Cartucho", 17, "cartridge");
 
             var fusibles = At("Fusibles", Estacion(18)); fusibles.Add<Animator>(a => a.AddClip("Cortar", 1));
@@ -130,7 +130,7 @@ namespace Example
             madera.Add<TrabaMadera>();
             estado.madera = madera;
 
-            var soplete = Pieza("Soplete", Estacion(27) + new Vector3(0, 1.45f, 0));
+            var soplete = Pieza("Soplete", Estacion(27));
             soplete.Body();
             soplete.Add<Soplete>(s => s.nameKey = "blowtorch");
             Solid("Estante_Soplete", new Vector3(40.5f, 0.7f, 1), new Vector3(0.4f, 1.4f, 0.3f));

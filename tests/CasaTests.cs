@@ -103,6 +103,7 @@ namespace Tests
             botella.agarrar_objeto();
             s = p.Jugar("tap Soltar", "wait 2");
             Assert.Contains("[sound] item_fall_water", s);
+            Assert.DoesNotContain("item_fall_solido", s + p.Jugar("wait 2"));
             Assert.True(botella.GetComponent<Rigidbody>().isKinematic);
         }
 
@@ -143,8 +144,10 @@ namespace Tests
             Assert.True(Object.FindObjectOfType<Jugador>().playerIsHidden);
             s = p.Jugar("tap Esconderse", "wait 0.2");
             Assert.Contains("[hide] ControlesEscondido", s);
-            Assert.Equal(-1.5f, Cuerpo.position.z, 1);
+            Assert.Equal(-2f, Cuerpo.position.z, 1);
             Assert.True(PlayerMovement.instance.canControl);
+            Assert.Contains("[image] Esconderse hidden", p.Ir(3.2f));
+            Assert.Contains("[host] Esconderse takes no tap", p.Jugar("tap Esconderse"));
         }
     
         [Fact]
@@ -161,6 +164,38 @@ namespace Tests
             s = p.Jugar("wait 1.5");
             Assert.True(inestable.transform.position.y < 2);
             Assert.DoesNotContain("caida_objeto", s);
+        }
+
+        [Fact]
+        public void AFastDartStopsAtAThinWall()
+        {
+            using var p = new Partida();
+            p.AlJuego(2);
+            MrMeatBehaviour.instance.BlockMrMeat();
+            Get<Espejo>("Espejo").accion_general();
+            p.Estacion(12); p.Jugar("wait 0.1", "tap Accion");
+            p.Estacion(13); p.Jugar("wait 0.1", "tap Accion", "tap Disparar", "wait 0.5");
+            Assert.InRange(Get<Dardo>("Dardo").transform.position.z, 2, 2.9f);
+        }
+
+        [Fact]
+        public void TheKnockedDownEnemyBlocksThePlayerWhoStaysOnTheFloor()
+        {
+            using var p = new Partida();
+            p.AlJuego(2);
+            var meat = MrMeatBehaviour.instance;
+            meat.BlockMrMeat();
+            p.Estacion(16); p.Jugar("wait 0.1", "tap Accion", "wait 0.1", "tap Accion");
+            p.Estacion(17); p.Jugar("wait 0.1", "tap Accion");
+            p.Ir(0);
+            meat.transform.position = new Vector3(0, 0, 1.2f);
+            p.Jugar("wait 0.1", "tap Disparar", "wait 1");
+            foreach (var (dx, dy) in new[] { (0, 65), (-65, 0), (65, 65), (0, -65) })
+            {
+                p.Jugar("drag Joystick " + dx + " " + dy, "wait 1", "release Joystick");
+                Assert.InRange(Cuerpo.position.y, 0.8f, 0.85f);
+                Assert.InRange(Cuerpo.position.x, -3.7f, 3.7f);
+            }
         }
     }
 }

@@ -36,17 +36,19 @@ namespace Tests
             using var p = Menu();
             string s = p.Jugar("tap BotonCarpeta");
             Assert.EndsWith("TextoCerradurasCartel: Door locks: 4", s.Trim());
-            Assert.Contains("[show] CuadroNormal", s);
+            Assert.True(GameObject.Find("CuadroNormal").activeSelf);
             Assert.Contains("Door locks: 5", p.Jugar("tap BloqueosAdicionales"));
             s = p.Jugar("pick Dificultad 4", "show BloqueosAdicionales");
             Assert.Contains("Door locks: 6", s);
             Assert.Contains("Toggle isOn=True interactable=False", s);
-            s = p.Jugar("pick Dificultad 1", "show BloqueosAdicionales");
+            s = p.Jugar("pick Dificultad 0", "show BloqueosAdicionales");
             Assert.Contains("Toggle isOn=False interactable=True", s);
-            Assert.Contains("Door locks: 3", s);
+            Assert.Contains("Door locks: 5", s);
 
             using var again = Menu(p.Datos);
-            Assert.Contains("[dropdown] Dificultad = 1 (Easy)", again.Jugar("tap BotonCarpeta"));
+            s = again.Jugar("tap BotonCarpeta");
+            Assert.Contains("[dropdown] Dificultad = 0 (Ghost)", s);
+            Assert.Contains("[show] CuadroFantasma", s);
         }
 
         [Theory]

@@ -73,8 +73,12 @@ namespace Tests
             Assert.True(Cartera.cartera.arma_en_mano.cargada);
             s = p.Estacion(27) + p.Jugar("tap Disparar", "wait 3.5");
             Assert.Contains("[sound] blowgun_shoot", s);
-            p.Jugar("tap Accion", "wait 0.1");
+            Assert.True(Vector3.Distance(GameObject.Find("Soplete").transform.position, new Vector3(40.5f, 1.55f, 1)) > 1);
+            // Past the shelf, looking down at the torch where it fell.
+            p.Ir(41.2f);
+            p.Jugar("drag Joystick 0 65", "wait 0.66", "release Joystick", "drag ZonaArrastre -113 -134", "release ZonaArrastre", "wait 0.2", "tap Accion", "wait 0.1");
             Assert.True(Cartera.cartera.contiene<Soplete>());
+            p.Jugar("drag ZonaArrastre 113 134", "release ZonaArrastre", "drag Joystick 0 -65", "wait 0.66", "release Joystick");
             Assert.Contains("[sound] blowtorch", Usar(p, 28, "wait 1.1"));
             Assert.Equal(6, Trabas);
             Assert.Equal(PuertaFinal.puertaFinal.trabas_a_desbloquear(), Trabas);
@@ -182,6 +186,20 @@ namespace Tests
             Assert.False(meat.ragdollJoints[0].rb.isKinematic);
             Assert.False(escopeta.cargada);
             Assert.DoesNotContain("shotgun_shoot", p.Jugar("tap Disparar"));
+        }
+
+        [Fact]
+        public void TheShotgunBreaksTheSurveillanceCamera()
+        {
+            using var p = new Partida();
+            p.AlJuego(2);
+            MrMeatBehaviour.instance.BlockMrMeat();
+            p.Estacion(16); p.Jugar("wait 0.1", "tap Accion", "wait 0.1", "tap Accion");
+            p.Estacion(17); p.Jugar("wait 0.1", "tap Accion");
+            string s = p.Estacion(23) + p.Jugar("wait 0.1", "tap Disparar", "wait 0.1");
+            Assert.Contains("[sound] shotgun_shoot", s);
+            Assert.Contains("[hide] ZonaPeligrosa", s);
+            Assert.True(Get<CamaraDeVigilancia>("CamaraVigilancia").rota);
         }
 
         [Fact]

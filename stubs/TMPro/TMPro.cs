@@ -29,7 +29,7 @@ namespace TMPro
                 value = Mathf.Clamp(value, 0, System.Math.Max(0, options.Count - 1));
                 if (_value == value) return;
                 _value = value;
-                Engine.Log("[dropdown] " + name + " = " + value + " (" + options[value].text + ")");
+                if (!Engine.Building) Engine.Log("[dropdown] " + name + " = " + value + " (" + options[value].text + ")");
                 onValueChanged.Invoke(value);
             }
         }

@@ -1,7 +1,8 @@
 // Stand-in for UnityEngine's physics (PhysX is not rebuilt): colliders are oriented boxes, rays hit the
 // nearest enabled collider of an active object on the mask (triggers included), bodies fall under
-// gravity and stop at the first solid collider they meet, the character controller slides axis by
-// axis, and trigger/collision messages go to both objects each fixed step.
+// gravity and stop at the first solid collider they meet (handing their momentum to a free body they
+// hit) or slide with friction on one they rest on, the character controller slides axis by axis, and
+// trigger/collision messages go to both objects each fixed step.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -140,7 +141,8 @@ namespace UnityEngine
                 Vector3 step = Vector3.zero; step[axis] = motion[axis];
                 transform.position += step;
                 var hit = Physics.Blockers(this).Where(c => !already.Contains(c)).ToList();
-                if (hit.Count > 0 && axis != 1)
+                // The controller steps up onto solids and loose bodies, not onto a ragdoll's free bones, which give way.
+                if (hit.Count > 0 && axis != 1 && !hit.Any(Ragdoll))
                 {
                     transform.position += Vector3.up * stepOffset;
                     if (!Physics.Blockers(this).Any(c => !already.Contains(c))) continue;
@@ -158,6 +160,7 @@ namespace UnityEngine
             foreach (var c in touched.Distinct())
                 Engine.SendToAll(gameObject, "OnControllerColliderHit", new ControllerColliderHit { collider = c, controller = this, point = c.bounds.center, moveDirection = motion.normalized });
         }
+        static bool Ragdoll(Collider c) { var r = c.attachedRigidbody; return r != null && !r.isKinematic && r.transform.root.GetComponentsInChildren<Rigidbody>().Length > 1; }
         /// <summary>Pushes the controller out of a solid box along the shortest way, upward when even.</summary>
         void Depenetrate(Bounds b)
         {
@@ -264,14 +267,45 @@ namespace UnityEngine
                 if (b.useGravity) b.velocity += gravity * dt;
                 var own = b.gameObject.GetComponents<Collider>().Where(c => c.Live && !c.isTrigger).ToList();
                 var before = own.SelectMany(c => Blockers(c).Select(x => (c, x))).ToList();
-                b.transform.position += b.velocity * dt;
-                var now = own.SelectMany(c => Blockers(c).Select(x => (c, x))).Where(p => !before.Contains(p)).ToList();
-                var touching = new HashSet<(Collider, Collider)>(now);
+                // A body that is not Discrete moves in slices no longer than its smallest half size, so it stops at
+                // the first collider on its path instead of passing through a thin one.
+                Vector3 move = b.velocity * dt;
+                int slices = 1;
+                if (b.collisionDetectionMode != CollisionDetectionMode.Discrete && own.Count > 0)
+                {
+                    float half = own.Min(c => Math.Min(c.Half.x, Math.Min(c.Half.y, c.Half.z)));
+                    if (half > 0) slices = Math.Max(1, (int)Math.Ceiling(move.magnitude / half));
+                }
+                List<(Collider, Collider)> Hits() => own.SelectMany(c => Blockers(c).Select(x => (c, x))).Where(p => !before.Contains(p)).ToList();
+                var now = new List<(Collider, Collider)>();
+                var touching = new HashSet<(Collider, Collider)>();
+                for (int i = 0; i < slices && now.Count == 0; i++)
+                {
+                    b.transform.position += move / slices;
+                    now = Hits();
+                    // On a support it already rests on, the body slides: its fall into the support is dropped.
+                    if (now.Count > 0 && move.y < 0 && now.All(contacts.Contains))
+                    {
+                        b.transform.position -= new Vector3(0, move.y / slices, 0);
+                        if (Hits().Count > 0) { b.transform.position += new Vector3(0, move.y / slices, 0); continue; }
+                        touching.UnionWith(now);
+                        now.Clear(); move.y = 0; b.velocity.y = 0;
+                    }
+                }
+                if (touching.Count > 0)
+                {
+                    // Friction on the support slows the slide.
+                    float speed = b.velocity.magnitude, loss = 6 * dt;
+                    b.velocity = speed <= loss ? Vector3.zero : b.velocity * (1 - loss / speed);
+                }
+                touching.UnionWith(now);
                 if (now.Count > 0)
                 {
                     var rel = b.velocity;
-                    b.transform.position -= b.velocity * dt;
+                    b.transform.position -= move / slices;
                     b.velocity = Vector3.zero; b.angularVelocity = Vector3.zero;
+                    // A free body that is hit takes on the momentum of the body that hit it.
+                    foreach (var o in now.Select(p => p.Item2.FrameBody).Where(o => o != null && o != b && !o.isKinematic).Distinct()) o.velocity += rel * (b.mass / o.mass);
                     foreach (var p in now)
                         if (!contacts.Contains(p))
                         {
