@@ -102,8 +102,9 @@ namespace Tests
             var botella = Get<Botella>("BotellaTrasPared");
             botella.agarrar_objeto();
             s = p.Jugar("tap Soltar", "wait 2");
-            Assert.Contains("[sound] item_fall_water", s);
-            Assert.DoesNotContain("item_fall_solido", s + p.Jugar("wait 2"));
+            s += p.Jugar("wait 2");
+            Assert.Single(s.Split((char)10), l => l.StartsWith("[sound] item_fall_water"));
+            Assert.DoesNotContain("item_fall_solido", s);
             Assert.True(botella.GetComponent<Rigidbody>().isKinematic);
         }
 

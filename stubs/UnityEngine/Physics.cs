@@ -302,7 +302,10 @@ namespace UnityEngine
                 if (now.Count > 0)
                 {
                     var rel = b.velocity;
-                    b.transform.position -= move / slices;
+                    // Back out of the slice, then close in on the contact by halves so that the body rests against it.
+                    Vector3 back = move / slices;
+                    b.transform.position -= back;
+                    for (int k = 0; k < 8; k++) { back /= 2; b.transform.position += back; if (Hits().Count > 0) b.transform.position -= back; }
                     b.velocity = Vector3.zero; b.angularVelocity = Vector3.zero;
                     // A free body that is hit takes on the momentum of the body that hit it.
                     foreach (var o in now.Select(p => p.Item2.FrameBody).Where(o => o != null && o != b && !o.isKinematic).Distinct()) o.velocity += rel * (b.mass / o.mass);
