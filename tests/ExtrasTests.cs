@@ -127,5 +127,22 @@ namespace Tests
             Assert.InRange(horas[0], 52f, 181f);
             Assert.InRange(horas[1] - horas[0], 179f, 241f);
         }
+
+        class Falla : MonoBehaviour, UnityEngine.EventSystems.IPointerDownHandler
+        {
+            public void OnPointerDown(UnityEngine.EventSystems.PointerEventData e) { var a = new int[0]; _ = a[0]; }
+        }
+
+        [Fact]
+        public void AGameExceptionIsPrintedAndTheGameGoesOn()
+        {
+            using var p = new Partida();
+            p.Jugar("wait 1");
+            new GameObject("Falla").AddComponent<Falla>();
+            string s = p.Jugar("tap Falla", "tap", "wait 0.1");
+            Assert.Contains("[exception] IndexOutOfRangeException", s);
+            Assert.DoesNotContain("missing argument: tap Falla", s);
+            Assert.Contains("[host] missing argument: tap", s);
+        }
     }
 }
