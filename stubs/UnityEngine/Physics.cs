@@ -287,7 +287,7 @@ namespace UnityEngine
                     if (now.Count > 0 && move.y < 0 && now.All(contacts.Contains))
                     {
                         b.transform.position -= new Vector3(0, move.y / slices, 0);
-                        if (Hits().Count > 0) { b.transform.position += new Vector3(0, move.y / slices, 0); continue; }
+                        if (Hits().Count > 0) { b.transform.position += new Vector3(0, move.y / slices, 0); break; }
                         touching.UnionWith(now);
                         now.Clear(); move.y = 0; b.velocity.y = 0;
                     }
