@@ -186,8 +186,7 @@ namespace Tests
             p.AlJuego(2);
             var meat = MrMeatBehaviour.instance;
             meat.BlockMrMeat();
-            p.Estacion(16); p.Jugar("wait 0.1", "tap Accion", "wait 0.1", "tap Accion");
-            p.Estacion(17); p.Jugar("wait 0.1", "tap Accion");
+            p.EscopetaCargada();
             p.Ir(0);
             meat.transform.position = new Vector3(0, 0, 1.2f);
             p.Jugar("wait 0.1", "tap Disparar", "wait 1");

@@ -63,6 +63,12 @@ namespace Tests
             return p.Jugar("drag Joystick " + (dx > 0 ? 65 : -65) + " 0", "wait " + (System.Math.Abs(dx) / (PlayerMovement.instance.standup ? 3.2f : 2f)).ToString(System.Globalization.CultureInfo.InvariantCulture), "release Joystick", "wait 0.1");
         }
         public static string Estacion(this Partida p, int i) => p.Ir(1.5f * i);
+        /// <summary>Breaks the painting, takes the shotgun and loads it with the cartridge.</summary>
+        public static void EscopetaCargada(this Partida p)
+        {
+            p.Estacion(16); p.Jugar("wait 0.1", "tap Accion", "wait 0.1", "tap Accion");
+            p.Estacion(17); p.Jugar("wait 0.1", "tap Accion");
+        }
         public static T Get<T>(string nombre) => UnityEngine.Object.FindObjectsOfType<UnityEngine.Transform>().First(t => t.name == nombre).GetComponent<T>();
     }
 }

@@ -194,8 +194,7 @@ namespace Tests
             using var p = new Partida();
             p.AlJuego(2);
             MrMeatBehaviour.instance.BlockMrMeat();
-            p.Estacion(16); p.Jugar("wait 0.1", "tap Accion", "wait 0.1", "tap Accion");
-            p.Estacion(17); p.Jugar("wait 0.1", "tap Accion");
+            p.EscopetaCargada();
             string s = p.Estacion(23) + p.Jugar("wait 0.1", "tap Disparar", "wait 0.1");
             Assert.Contains("[sound] shotgun_shoot", s);
             Assert.Contains("[hide] ZonaPeligrosa", s);
