@@ -196,7 +196,7 @@ namespace Example
             var zonaPerro = At("ZonaPerro", Vector3.zero, perro); zonaPerro.Box(new Vector3(2, 2, 3), null, true); zonaPerro.Add<ZonaPerro>();
             Obj("Policia").Add<PatrullaDePolicia>();
 
-            At("Sombra", new Vector3(0, 0, -5)).Add<Copiar>(c => c.objetivo = camara.transform);
+            At("Sombra", new Vector3(0, 0, -5)).Add<Copiar>(c => { c.objetivo = camara.transform; c.copiar_posicion = true; c.copiar_rotacion = true; });
             var marcador = At("Marcador", new Vector3(0, 0, -6)).Add<Posicionar>(p => { p.objetivo = camara.transform; p.copiarPosicion = true; p.copiarRotacion = true; });
             Button("BotonPosicionar", ui, () => marcador.Copiar());
             At("Linterna", Vector3.zero).Add<Guardado>(g => { g.padre = camara.transform; g.posicion_local = new Vector3(0.2f, -0.2f, 0.3f); g.rotacion_local = new Vector3(0, 0, 90); });

@@ -17,7 +17,7 @@ public class Caida : MonoBehaviour
 
     private void OnTriggerEnter(Collider other)
     {
-        if(other.gameObject.CompareTag("Jugador"))
+        if(other.gameObject.CompareTag("Jugador") && !ya_roto)
         {
             romper_suelo();
         }

@@ -20,7 +20,7 @@ public class Copiar : MonoBehaviour
 
     private void LateUpdate()
     {
-        transform.position = objetivo.position;
-        transform.rotation = objetivo.rotation;
+        if (copiar_posicion) transform.position = objetivo.position;
+        if (copiar_rotacion) transform.rotation = Quaternion.Slerp(transform.rotation, objetivo.rotation, suavidad_rotacion * Time.deltaTime);
     }
 }

@@ -51,8 +51,7 @@ public class Elemento : MonoBehaviour {
     
     /// <summary>
     /// On SinAccion the current layer is saved once and the object moves to RealTimeLight. A later
-    /// action restores that layer. The cambiada flag stays true, so later SinAccion calls don't
-    /// save again and the first saved layer is the one reused.
+    /// action restores that layer and clears the cambiada flag, so the next SinAccion saves it again.
     /// </summary>
     public void asignar_accion(Accion accion, bool cambiar_layer = true) {
         if (accion == Accion.SinAccion) {
@@ -63,6 +62,7 @@ public class Elemento : MonoBehaviour {
             }
         } else {
             if (layer_cambiada) gameObject.layer = layer_anterior;
+            layer_cambiada = false;
         }
         this.accion = accion;
     }

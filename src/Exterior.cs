@@ -58,7 +58,7 @@ public class Exterior : MonoBehaviour {
 		loading.GetComponent<Image>().DOFade(1f, 0.25f);
 
 		yield return new WaitForSeconds(0.25f);
-		loadingText.SetActive(false);
+		loadingText.SetActive(true);
 
 		yield return new WaitForSeconds(1.25f);
 		load.allowSceneActivation = true;

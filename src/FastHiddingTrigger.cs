@@ -8,15 +8,17 @@ public class FastHiddingTrigger : MonoBehaviour
 
 
     /// <summary>
-    /// Any collider, not only the player, raises these events.
+    /// Only the player raises these events.
     /// </summary>
     private void OnTriggerEnter(Collider other)
     {
+        if (!other.gameObject.CompareTag("Jugador")) return;
         canHide = true;
         hidding.OnChangeHideState(true);
     }
     private void OnTriggerExit(Collider other)
     {
+        if (!other.gameObject.CompareTag("Jugador")) return;
         canHide = false;
         hidding.OnChangeHideState(false);
     }

@@ -93,6 +93,7 @@ public class GameSceneController : MonoBehaviour
 
         AndroidJavaClass clase = new AndroidJavaClass("com.example.ucad.ADManager");
         clase.CallStatic("ShowBanner");
+        clase.Dispose();
 
 
     }

@@ -294,6 +294,7 @@ public class Jugador : MonoBehaviour
         if (mover != null)
         {
             StopCoroutine(mover);
+            transform.DOKill();
         }
 
         mover = StartCoroutine(SmoothMove(posicion_final, smoothTime));

@@ -81,7 +81,7 @@ public class Mirar_A : MonoBehaviour
     }
 
     /// <summary>
-    /// The Slerp factor is recomputed from elapsed time against the current angles, so it eases in
+    /// The LerpAngle factor is recomputed from elapsed time against the current angles, so it eases in
     /// faster than linear; e.g. halfway through, t is 0.5 of the remaining gap.
     /// </summary>
     private IEnumerator FloatLerp(float rotacionFinal, float tiempoLerp)
@@ -96,20 +96,20 @@ public class Mirar_A : MonoBehaviour
 
             if (eje == Eje.X)
             {
-                transform.eulerAngles = Vector3.Slerp(transform.eulerAngles,
-                    new Vector3(rotacionFinal, transform.eulerAngles.y, transform.eulerAngles.z), tiempoNormalizado);
+                transform.eulerAngles = new Vector3(Mathf.LerpAngle(transform.eulerAngles.x, rotacionFinal, tiempoNormalizado),
+                    transform.eulerAngles.y, transform.eulerAngles.z);
             }
 
             if (eje == Eje.Y)
             {
-                transform.eulerAngles = Vector3.Slerp(transform.eulerAngles,
-                    new Vector3(transform.eulerAngles.x, rotacionFinal, transform.eulerAngles.z), tiempoNormalizado);
+                transform.eulerAngles = new Vector3(transform.eulerAngles.x,
+                    Mathf.LerpAngle(transform.eulerAngles.y, rotacionFinal, tiempoNormalizado), transform.eulerAngles.z);
             }
 
             if (eje == Eje.Z)
             {
-                transform.eulerAngles = Vector3.Slerp(transform.eulerAngles,
-                    new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, rotacionFinal), tiempoNormalizado);
+                transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y,
+                    Mathf.LerpAngle(transform.eulerAngles.z, rotacionFinal, tiempoNormalizado));
             }
 
             yield return new WaitForFixedUpdate();

@@ -324,7 +324,7 @@ FindObjectOfType<AvisoPsicopataDespierte>().Activar();
             // target at the world origin is treated as unreachable.
             if (nearP != Vector3.zero)// esta en posiciones permitidas cerca
             {
-                if (IsWay(GetFeetPosition(), p)) {
+                if (IsWay(GetFeetPosition(), nearP)) {
                     Debug.Log("SI hay camino (AUNQUE NO EXACTO) para: " + ds.ToString());
                     // A nearest walkable point within 6 units is close enough to go to the target
                     // itself; further away, the route would cross the level, so wanderers mark the
@@ -434,7 +434,7 @@ FindObjectOfType<AvisoPsicopataDespierte>().Activar();
                 SetAnimation(MrMeatAnimation.IDLE);
                 // The guard keeps repeated IDLE entries from stacking several wander timers.
                 if (!IsInvoking("FinishIdle")) {
-                    Invoke("FinishIdle", (anim[lastIdle].length * Random.Range(1, 2)));
+                    Invoke("FinishIdle", (anim[lastIdle].length * Random.Range(1f, 2f)));
                 }
 
                 break;
@@ -742,6 +742,9 @@ newAnimation = MrMeatAnimation.WALK_FAST;
         }
         switch (state) {
             case MrMeatState.FOLLOWING_PLAYER:
+                if (canSeePlayer) {
+                    lastTimeSeenPlayer = Time.time;
+                }
                 // Sight loss is tolerated for a random 0.5 to 2 seconds, rerolled every tick,
                 // before falling back to the last seen position.
                 if (!canSeePlayer && (Time.time - lastTimeSeenPlayer > Random.Range(0.5f, 2f))) {
@@ -758,7 +761,7 @@ newAnimation = MrMeatAnimation.WALK_FAST;
             case MrMeatState.FOLLOWING_LAST_HEARD_POSITION:
                 // Near the heard position, UnStuckFollowingNoisePosition is scheduled once in case
                 // the path's end is never reported.
-                if (GetDistanceBetween(targetPosition, GetFeetPosition()) < 1f) {
+                if (GetDistanceBetween(lastNoisePosition, GetFeetPosition()) < 1f) {
                     if (!IsInvoking("UnStuckFollowingNoisePosition")) {
                         Invoke("UnStuckFollowingNoisePosition", 1f);
                     }

@@ -60,7 +60,7 @@ public class TrabaElectricidad : Elemento {
         if (cortado_2) return;
         cable_1.SetActive(false);
         cable_cortado_1.SetActive(true);
-        // Only cable_1 is hidden, though both cut models appear.
+        cable_2.SetActive(false);
         cable_cortado_2.SetActive(true);
         rd.materials = new Material[] { rd.materials[0], rd.materials[1], verde };
         cortado_2 = true;

@@ -70,7 +70,7 @@ namespace Tests
             p.Jugar("tap Agacharse");
             Assert.False(PlayerMovement.instance.standup);
             Assert.Contains("[sound] playerstep_water", p.Jugar("tap Agacharse") + p.Ir(-8) + p.Jugar("wait 1"));
-            Assert.Contains("[sound] playerstep_stairs", p.Ir(-11) + p.Jugar("drag Joystick 0 20", "wait 1", "release Joystick"));
+            Assert.Contains("[sound] playerstep_stairs", p.Ir(-11) + p.Jugar("drag Joystick 0 65", "wait 0.6", "release Joystick"));
             p.Jugar("drag ZonaArrastre 216 0", "release ZonaArrastre", "wait 0.5");
             Assert.Equal(90f, Cuerpo.eulerAngles.y, 0);
             p.Jugar("drag ZonaArrastre 0 -1000", "release ZonaArrastre");

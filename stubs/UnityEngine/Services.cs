@@ -116,11 +116,12 @@ namespace UnityEngine
     }
 
     /// <summary>The Android Java bridge: calls are printed, nothing runs.</summary>
-    public class AndroidJavaClass
+    public class AndroidJavaClass : IDisposable
     {
         readonly string cls;
         public AndroidJavaClass(string className) { cls = className; }
         public void CallStatic(string method, params object[] args) => Engine.Log("[android] " + cls + "." + method + "(" + string.Join(", ", args) + ")");
+        public void Dispose() { }
     }
 
     public class AsyncOperation : YieldInstruction
