@@ -136,7 +136,11 @@ namespace Tests
         {
             using var p = new Partida();
             p.AlJuego();
-            string s = p.Jugar("drag Joystick 0 -65", "wait 0.6", "release Joystick", "wait 0.1");
+            p.Estacion(1); p.Jugar("tap Accion"); p.Ir(0);
+            string s = p.Jugar("drag ZonaArrastre 432 0", "release ZonaArrastre", "drag Joystick 0 65", "wait 0.15", "release Joystick", "tap Soltar", "wait 2");
+            Assert.Contains("[sound] item_fall_solido", s);
+            Assert.DoesNotContain("Esconderse shown", s);
+            s = p.Jugar("drag ZonaArrastre 432 0", "release ZonaArrastre", "drag Joystick 0 -65", "wait 0.6", "release Joystick", "wait 0.1");
             Assert.Contains("[image] Esconderse shown", s);
             s = p.Jugar("tap Esconderse", "wait 0.2");
             Assert.Contains("[show] ControlesEscondido", s);

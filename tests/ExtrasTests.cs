@@ -82,6 +82,14 @@ namespace Tests
             Assert.InRange(Camera.main.fieldOfView, 25f, 59f);
             p.Jugar("wait 1.3");
             Assert.Equal(60f, Camera.main.fieldOfView);
+            float y = Quaternion.LookRotation(camara.position - ojo.transform.position).eulerAngles.y;
+            ojo.eje = Mirar_A.Eje.Y;
+            ojo.transform.eulerAngles = new Vector3(20, y + 330, 0);
+            ojo.activado = true;
+            p.Jugar("wait 0.1");
+            var giro = ojo.transform.eulerAngles;
+            Assert.Equal(20f, giro.x, 1);
+            Assert.Equal(30f, Quaternion.Angle(Quaternion.Euler(0, y + 330, 0), Quaternion.Euler(0, giro.y, 0)) + Quaternion.Angle(Quaternion.Euler(0, giro.y, 0), Quaternion.Euler(0, y, 0)), 1);
 
             var musica = Musica.musica.fuente;
             Musica.musica.DesvanecerMusica();

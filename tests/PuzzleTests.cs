@@ -58,6 +58,12 @@ namespace Tests
             Assert.False(Get<Pasadiso>("Pasadiso").con_electricidad);
             Assert.Contains("[sound] jump_hole", Usar(p, 21, "wait 1.6"));
             Assert.Equal(-3f, Cuerpo.position.z, 1);
+            var jugador = Object.FindObjectOfType<Jugador>();
+            jugador.lerp(Get<Transform>("Pasadiso_Punto1"), 1.5f);
+            p.Jugar("wait 0.5");
+            jugador.lerp(Get<Transform>("Pasadiso_Punto2"), 0.5f);
+            p.Jugar("wait 1.1");
+            Assert.Equal(-3f, Cuerpo.position.z, 1);
             p.Jugar("drag Joystick 0 65", "wait 0.9375", "release Joystick");
 
             Usar(p, 3);
