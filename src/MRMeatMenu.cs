@@ -10,7 +10,7 @@ public class MRMeatMenu : MonoBehaviour
     {
         anim = GetComponent<Animation>();
         StartCoroutine("AnimationBehaviour");
-        new AndroidJavaClass("com.example.dalrodor.ADManager").CallStatic("ShowBanner");
+        using (var clase = new AndroidJavaClass("com.example.dalrodor.ADManager")) clase.CallStatic("ShowBanner");
     }
 
     public IEnumerator AnimationBehaviour()
