@@ -36,9 +36,9 @@ public class DispararRigidbody : MonoBehaviour
         float dis_obj = Vector3.Distance(posicion_hueso, h.point);
 
         float total_dist = dis_jug + fuerza > dis_enc ? dis_jug + dis_obj : dis_jug + fuerza;
-        Vector3 dist = ray.GetPoint(total_dist);
+        Vector3 punto = ray.GetPoint(total_dist);
 
-        joint.transform.position = dist;
+        joint.transform.position = punto;
 
        
 

@@ -18,10 +18,10 @@ public class MRMeatMenu : MonoBehaviour
         while (true)
         {
             // Integer Random.Range excludes the max, so this is only "idle1" or "idle2".
-            string behableName = "idle" + Random.Range(1, 3).ToString();
+            string idleName = "idle" + Random.Range(1, 3).ToString();
             // Looping clips wait 1–2 lengths and others 1–4, since the int max is excluded.
-            float waitTime = anim[behableName].wrapMode == WrapMode.Loop ? anim[behableName].length * UnityEngine.Random.Range(1, 3) : UnityEngine.Random.Range(1, 5) * anim[behableName].length;
-            anim.Play(behableName);
+            float waitTime = anim[idleName].wrapMode == WrapMode.Loop ? anim[idleName].length * Random.Range(1, 3) : Random.Range(1, 5) * anim[idleName].length;
+            anim.Play(idleName);
             yield return new WaitForSeconds(waitTime);
         }
     }

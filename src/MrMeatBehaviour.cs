@@ -279,9 +279,9 @@ FindObjectOfType<AvisoPsicopataDespierte>().Activar();
         canMove = false;
         anim.Play("attack");
         jugador.Morir(true);
-        var rot = PlayerMovement.instance.transform.position;
-        rot.y = transform.position.y;
-        transform.LookAt(rot);
+        var lookPosition = PlayerMovement.instance.transform.position;
+        lookPosition.y = transform.position.y;
+        transform.LookAt(lookPosition);
         // The attack waits for the full clip before returning to idle; state stays ATTACK so
         // nothing else takes over.
         yield return new WaitForSeconds(anim["attack"].length);
@@ -457,9 +457,9 @@ FindObjectOfType<AvisoPsicopataDespierte>().Activar();
                 targetPosition = jugador.feetPosition.position;
                 lastTimeSeenPlayer = Time.time;
                 canMove = false;
-                var rot = PlayerMovement.instance.transform.position;
-                rot.y = transform.position.y;
-                transform.LookAt(rot);
+                var lookPosition = PlayerMovement.instance.transform.position;
+                lookPosition.y = transform.position.y;
+                transform.LookAt(lookPosition);
                 SetAnimation(MrMeatAnimation.SCARE);
                 MasterAudio.PlaySound3DFollowTransformAndForget("mrmeat_angry", eyesTrans);
                 // Unlike the other timers this one is not guarded, so entering SEEN_PLAYER twice
@@ -507,18 +507,18 @@ newAnimation = MrMeatAnimation.WALK_FAST;
         animState = newAnimation;
         switch (animState) {
             case MrMeatAnimation.IDLE:
-                string newA = "";
+                string clipName = "";
                 if (animName != "") {
-                    newA = animName;
+                    clipName = animName;
                 } else {
                     // The int overload of Random.Range excludes the upper bound, so this picks
                     // idle1 or idle2; idle3 is kept for looking around.
-                    newA = "idle" + Random.Range(1, 3);
+                    clipName = "idle" + Random.Range(1, 3);
                 }
                 // Remembered so the IDLE state can time its wander timer by the idle clip that is
                 // actually playing.
-                lastIdle = newA;
-                anim.CrossFade(newA);
+                lastIdle = clipName;
+                anim.CrossFade(clipName);
                 break;
             case MrMeatAnimation.RUN:
                 anim.CrossFade("walk_fast");
@@ -848,22 +848,22 @@ AttackPlayer(true);
     public IEnumerator OpeningDoor() {
         //Que abra la puerta, bueno será reutilizar el sistema de puertas del player para no comernos la poca batería XD
 
-        float tsp = Time.time - lastTimeSeenPlayer;
+        float timeSinceSeen = Time.time - lastTimeSeenPlayer;
 
         // More than one second since the player was seen counts as a calm approach and plays the
         // full open animation; during a chase the door opens instantly.
         bool openedLookingtoPlayer = false;
-        if (tsp > 1f) {
+        if (timeSinceSeen > 1f) {
             openedLookingtoPlayer = true;
         }
         canMove = false;
         if (openedLookingtoPlayer) {
             SetAnimation(MrMeatAnimation.IDLE, "idle1");
             yield return new WaitForSeconds(anim["idle1"].length / 2);
-            string newA = "open";
-            anim.Play(newA);
+            string clipName = "open";
+            anim.Play(clipName);
             animState = MrMeatAnimation.OPENING;
-            yield return new WaitForSeconds(anim[newA].length);
+            yield return new WaitForSeconds(anim[clipName].length);
             SetAnimation(MrMeatAnimation.IDLE, "idle1");
         } else {
             OnOpenDoorEvent();
@@ -1011,15 +1011,15 @@ AttackPlayer(true);
     }
 
     void OnControllerColliderHit(ControllerColliderHit hit) {
-        Collider cursaur = hit.collider;
-        if (cursaur == null) {
+        Collider col = hit.collider;
+        if (col == null) {
             return;
         }
-        if (cursaur.tag == "wood") {
+        if (col.tag == "wood") {
             lastSurface = "wood";
-        } else if (cursaur.tag == "agua") {
+        } else if (col.tag == "agua") {
             lastSurface = "water";
-        } else if (cursaur.tag == "Escalera") {
+        } else if (col.tag == "Escalera") {
             lastSurface = "stairs";
         } else {
             lastSurface = "wood";

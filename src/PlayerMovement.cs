@@ -166,15 +166,15 @@ public class PlayerMovement : MonoBehaviour
         else
             lastSurface = "wood";
 
-        Rigidbody myCol = col.attachedRigidbody;
-        if (myCol != null && !myCol.isKinematic)
+        Rigidbody body = col.attachedRigidbody;
+        if (body != null && !body.isKinematic)
         {          
             if (hit.collider.CompareTag("Hueso"))
             {
                 // Bones are pushed only when nearly still; an impulse of mass times a unit vector
                 // changes their speed by 1 unit/s.
-                if(myCol.velocity.magnitude<0.3f)
-                    myCol.AddForce(hit.controller.velocity.normalized * myCol.mass, ForceMode.Impulse);
+                if(body.velocity.magnitude<0.3f)
+                    body.AddForce(hit.controller.velocity.normalized * body.mass, ForceMode.Impulse);
             }
         }
         else

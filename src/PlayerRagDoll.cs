@@ -95,16 +95,16 @@ public class PlayerRagDoll : MonoBehaviour
         }
 
         // Bat deaths wait 2.5 s before AfterDie; others run it with no delay.
-        float wT = 0;
+        float waitTime = 0;
         if (type == DieReason.Bat)
-            wT = 2.5f;    
+            waitTime = 2.5f;    
 
         DarkTonic.MasterAudio.MasterAudio.PlaySound3DFollowTransformAndForget("hit_player", ragdoll.transform);
 
         // Stays true until AfterDie clears it.
         inUse = true;
 
-        Invoke("AfterDie", wT);
+        Invoke("AfterDie", waitTime);
     }
 
     public void AfterDie()
