@@ -25,17 +25,17 @@ public class Cartera : MonoBehaviour
 
     public bool contiene_objeto()
     {
-        return objeto_en_mano != null ? true : false;
+        return objeto_en_mano != null;
     }
 
     public bool contiene_arma()
     {
-        return arma_en_mano != null ? true : false;
+        return arma_en_mano != null;
     }
 
     public bool contiene_hueso()
     {
-        return hueso_en_mano != null ? true : false;
+        return hueso_en_mano != null;
     }
 
     public bool contiene<T>()

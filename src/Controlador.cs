@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using TMPro;
-using DarkTonic.MasterAudio;
 
 public class Controlador : MonoBehaviour, IPointerDownHandler
 {
@@ -69,7 +68,7 @@ public class Controlador : MonoBehaviour, IPointerDownHandler
             imagenPrincipal.enabled = true;
             imagenPrincipal.sprite = iconos[Vista.vista.obtener_elemento()];
         }
-        imagenInferior.enabled = Cartera.cartera.contiene_algo() ? true : false;
+        imagenInferior.enabled = Cartera.cartera.contiene_algo();
     }
 
     public void agarrar_objeto()

@@ -12,7 +12,7 @@ public class DispararRigidbody : MonoBehaviour
 
     public void disparar(Vector3 origen, Vector3 direccion, float fuerza, Vector3 posicion_hueso)
     {
-        RaycastHit h = new RaycastHit();
+        RaycastHit h;
 
         if (!Physics.Raycast(origen, direccion, out h, 100, LayerMask.GetMask("Estatico", "Techo")))
         {

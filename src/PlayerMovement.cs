@@ -125,10 +125,8 @@ public class PlayerMovement : MonoBehaviour
         Vector3 desireMove_Z = transform.forward * z_var;
         Vector3 desireMove_X = transform.right * x_var;
 
-        Vector3 velocity = Vector3.zero;
-
         // Clamping to length 1 stops diagonal input from moving faster than straight input.
-        velocity = velocity + ((Vector3.ClampMagnitude(desireMove_Z + desireMove_X, 1)) * movementSpeed);
+        Vector3 velocity = Vector3.ClampMagnitude(desireMove_Z + desireMove_X, 1) * movementSpeed;
 
      
         // Boosted movement follows the camera's full forward, pitch included, at speed 5, and
@@ -137,7 +135,6 @@ public class PlayerMovement : MonoBehaviour
         {
             desireMove_Z = SimpleCamController.instance.transform.forward * z_var;
             movementSpeed = 5f;
-            Vector3 desireMoveY = Vector3.up * z_var;
             velocity = Vector3.ClampMagnitude(desireMove_X + desireMove_Z, 1) * movementSpeed;
             charController.Move(velocity * Time.deltaTime);
             return;

@@ -56,7 +56,7 @@ public class PlayerRagDoll : MonoBehaviour
         ragdoll.transform.eulerAngles = PlayerMovement.instance.transform.eulerAngles;
 
         // Reparents the camera to the ragdoll eyes so the view follows the falling body.
-        SimpleCamController.instance.    transform.parent = eyes;
+        SimpleCamController.instance.transform.parent = eyes;
         SimpleCamController.instance.transform.localPosition = Vector3.zero;
         SimpleCamController.instance.transform.localEulerAngles = Vector3.zero;
 

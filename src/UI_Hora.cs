@@ -22,7 +22,7 @@ public class UI_Hora : MonoBehaviour
         string ultimaHora = "";
         if (EstadoEscena.estadoEscena.ObtenerHora() == 5)
         {
-            ultimaHora = I2.Loc.LocalizationManager.GetTranslation("last_hour"); ;
+            ultimaHora = I2.Loc.LocalizationManager.GetTranslation("last_hour");
         }
         else
         {
