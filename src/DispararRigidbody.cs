@@ -14,7 +14,7 @@ public class DispararRigidbody : MonoBehaviour
     {
         RaycastHit h;
 
-        if (!Physics.Raycast(origen, direccion, out h, 100, LayerMask.GetMask("Estatico", "Techo")))
+        if (!Physics.Raycast(origen, direccion, out h, 100, LayerMask.GetMask(Layers.ESTATICO, "Techo")))
         {
             return;
         }

@@ -187,20 +187,20 @@ public class EstadoMenu : MonoBehaviour {
 	public void CerrarCarpeta()
 	{
 		carpeta.SetActive(false);
-		MasterAudio.PlaySound("button", 1f, null, 0.0f, null, null);
+		MasterAudio.PlaySound("button");
 
 	}
 
 	public void CerrarOpciones()
 	{
 		opciones.SetActive(false);
-		MasterAudio.PlaySound("button", 1f, null, 0.0f, null, null);
+		MasterAudio.PlaySound("button");
 	}
 
 	public void CerrarIdiomas()
 	{
 		idiomas.SetActive(false);
-		MasterAudio.PlaySound("button", 1f, null, 0.0f, null, null);
+		MasterAudio.PlaySound("button");
 	}
 
 	public void Opciones()
@@ -210,7 +210,7 @@ public class EstadoMenu : MonoBehaviour {
 	public void CerrarCreditos()
 	{
 		creditos.SetActive(false);
-		MasterAudio.PlaySound("button", 1f, null, 0.0f, null, null);
+		MasterAudio.PlaySound("button");
 	}
 
 	public void Creditos()
@@ -271,7 +271,7 @@ public class EstadoMenu : MonoBehaviour {
 
 	public void OnClickDifficultyDropdown()
     {
-		MasterAudio.PlaySound("button", 1f, null, 0.0f, null, null);
+		MasterAudio.PlaySound("button");
 	}
 
 	/// <summary>
@@ -280,7 +280,7 @@ public class EstadoMenu : MonoBehaviour {
 	/// </summary>
 	public void OnSelectDifficulty()
     {
-		MasterAudio.PlaySound("button", 1f, null, 0.0f, null, null);
+		MasterAudio.PlaySound("button");
 		difficulty_texts.ActivarCuadroSeleccionado();
 		UpdateLocksTexts();
 

@@ -339,7 +339,7 @@ public class Jugador : MonoBehaviour
     public Vector3 posicion_para_la_persecucion()
     {
         RaycastHit hit;
-        Physics.Raycast(transform.position, -Vector3.up, out hit, 2f, LayerMask.GetMask(new string[] { "PisoAgente", "PisoAgenteFantasma" }));
+        Physics.Raycast(transform.position, -Vector3.up, out hit, 2f, LayerMask.GetMask(Layers.SUELO_IA, "PisoAgenteFantasma"));
 
         if (hit.collider != null)
         {

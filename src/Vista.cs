@@ -23,7 +23,7 @@ public class Vista : MonoBehaviour
         {
             RaycastHit hit;
             Physics.Raycast(transform.position, transform.forward, out hit, distancia_minima,
-                LayerMask.GetMask("Estatico", "Elemento", "ElementoConColision", "Hueso"));
+                LayerMask.GetMask(Layers.ESTATICO, "Elemento", Layers.OBJETO_SOLIDO, "Hueso"));
             if (hit.collider != null)
             {
                 if (debug)
@@ -32,7 +32,7 @@ public class Vista : MonoBehaviour
                 }
 
                 // Static geometry blocks the view, so elements behind walls are not picked.
-                if (hit.transform.gameObject.layer == LayerMask.NameToLayer("Estatico"))
+                if (hit.transform.gameObject.layer == LayerMask.NameToLayer(Layers.ESTATICO))
                 {
                     elemento_en_vista = null;
                 }
