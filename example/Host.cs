@@ -21,9 +21,10 @@ namespace Example
             DG.Tweening.DOTween.KillAll();
             IronSourceEvents.Clear();
             for (int i = 0; i < Layers.Length; i++) Physics.layerNames[8 + i] = Layers[i];
-            // The layer collision matrix: carried and thrown items pass the enemy's body capsule and meet its bones,
+            // The layer collision matrix: items pass the enemy's body capsule and meet its bones, on Elemento or lit on RealTimeLight,
             // and the enemy's capsule and the player's pass each other (the enemy reaches the player by distance).
             Physics.IgnoreLayerCollision(LayerMask.NameToLayer("Enemigo"), LayerMask.NameToLayer("Elemento"));
+            Physics.IgnoreLayerCollision(LayerMask.NameToLayer("Enemigo"), LayerMask.NameToLayer("RealTimeLight"));
             Physics.IgnoreLayerCollision(LayerMask.NameToLayer("Enemigo"), LayerMask.NameToLayer("Jugador"));
             Engine.Scenes.Add(("Boot", Scenes.Boot));
             Engine.Scenes.Add(("EscenaMenu", Scenes.Menu));

@@ -72,6 +72,14 @@ namespace Tests
             Assert.Equal(Estado.FOLLOWING_LAST_HEARD_POSITION, Meat.state);
             p.Jugar("wait 8");
             Assert.True(Meat.GetDistanceBetween(Meat.transform.position, ruido) < 3, Meat.transform.position.ToString());
+
+            // From z 2, past the passage (back on RealTimeLight once the player has left it), the camera zone's noise brings him to it.
+            var zona = GameObject.Find("ZonaPeligrosa").transform.position;
+            p.Ir(38);
+            Meat.transform.position = new Vector3(20, 0, 2);
+            float cerca = float.MaxValue;
+            for (int i = 0; i < 30; i++, p.Jugar("wait 1")) cerca = Mathf.Min(cerca, Vector3.Distance(new Vector3(Meat.transform.position.x, zona.y, Meat.transform.position.z), zona));
+            Assert.True(cerca < 2, cerca.ToString());
         }
 
         [Fact]
